@@ -37,7 +37,7 @@ namespace Tests
             foreach (TraceDataSet.traceRow row in data.trace)
                 Assert.NotEqual("IRP_MJ_CLOSE", row.Command);
             TraceDataSet.traceRow open = (TraceDataSet.traceRow)data.trace.Rows[0];
-            Assert.Equal(0UL, open.Offset);
+            Assert.Equal(0.0, open.Offset);
             Assert.Equal(0.0, open.Length);
 
             TraceDataSet.perFileRow a = data.perFile.FindByFilename("a.dat");

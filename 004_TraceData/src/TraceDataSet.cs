@@ -43,7 +43,7 @@ namespace TraceData
                 Columns.Add("Start Time", typeof(double));
                 Columns.Add("Finish Time", typeof(double));
                 // Records without ARG1 or ARG3 still get an offset and a length.
-                Columns.Add("Offset", typeof(ulong)).DefaultValue = 0UL;
+                Columns.Add("Offset", typeof(double)).DefaultValue = 0.0;
                 Columns.Add("Length", typeof(double)).DefaultValue = 0.0;
             }
 
@@ -80,12 +80,11 @@ namespace TraceData
                 PrimaryKey = new DataColumn[] { Columns.Add("Filename", typeof(string)) };
                 // Counters that the parser only increments start at 0.
                 foreach (string name in new string[] { "ReadAccesses", "WriteAccesses", "ReadBytes",
-                    "WriteBytes", "AccessTime", "FileSize", "LastLength", "SequentialAccesses",
-                    "GloballySequentialAccesses", "RepeatAccesses" })
+                    "WriteBytes", "AccessTime", "FileSize", "LastOffset", "LastLength",
+                    "SequentialAccesses", "GloballySequentialAccesses", "RepeatAccesses" })
                 {
                     Columns.Add(name, typeof(double)).DefaultValue = 0.0;
                 }
-                Columns.Add("LastOffset", typeof(ulong)).DefaultValue = 0UL;
                 Columns.Add("TotalAccesses", typeof(double), "ReadAccesses + WriteAccesses");
                 Columns.Add("TotalBytes", typeof(double), "ReadBytes + WriteBytes");
                 Columns.Add("PercentSequential", typeof(decimal)).DefaultValue = 0m;
@@ -164,9 +163,9 @@ namespace TraceData
                 set { this["Finish Time"] = value; }
             }
 
-            public ulong Offset
+            public double Offset
             {
-                get { return (ulong)this["Offset"]; }
+                get { return (double)this["Offset"]; }
                 set { this["Offset"] = value; }
             }
 
@@ -233,9 +232,9 @@ namespace TraceData
                 set { this["FileSize"] = value; }
             }
 
-            public ulong LastOffset
+            public double LastOffset
             {
-                get { return (ulong)this["LastOffset"]; }
+                get { return (double)this["LastOffset"]; }
                 set { this["LastOffset"] = value; }
             }
 

@@ -288,7 +288,6 @@ namespace ViewerControls
 			this.yAxisMinNumericUpDown.Name = "yAxisMinNumericUpDown";
 			this.yAxisMinNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.yAxisMinNumericUpDown.TabIndex = 3;
-			this.yAxisMinNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.yAxisMinNumericUpDown.ValueChanged += new System.EventHandler(this.yAxisMinNumericUpDown_ValueChanged);
 			// 
 			// yAxisMinLabel
@@ -317,7 +316,6 @@ namespace ViewerControls
 			this.yAxisMaxNumericUpDown.Name = "yAxisMaxNumericUpDown";
 			this.yAxisMaxNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.yAxisMaxNumericUpDown.TabIndex = 1;
-			this.yAxisMaxNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.yAxisMaxNumericUpDown.ValueChanged += new System.EventHandler(this.yAxisMaxNumericUpDown_ValueChanged);
 			// 
 			// autoYAxisCheckBox
@@ -355,7 +353,6 @@ namespace ViewerControls
 			this.xAxisMinNumericUpDown.Name = "xAxisMinNumericUpDown";
 			this.xAxisMinNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.xAxisMinNumericUpDown.TabIndex = 3;
-			this.xAxisMinNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.xAxisMinNumericUpDown.ValueChanged += new System.EventHandler(this.xAxisMinNumericUpDown_ValueChanged);
 			// 
 			// xAxisMinLabel
@@ -384,7 +381,6 @@ namespace ViewerControls
 			this.xAxisMaxNumericUpDown.Name = "xAxisMaxNumericUpDown";
 			this.xAxisMaxNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.xAxisMaxNumericUpDown.TabIndex = 1;
-			this.xAxisMaxNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			this.xAxisMaxNumericUpDown.ValueChanged += new System.EventHandler(this.xAxisMaxNumericUpDown_ValueChanged);
 			// 
 			// autoXAxisCheckBox

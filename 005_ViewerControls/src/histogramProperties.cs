@@ -161,7 +161,6 @@ namespace ViewerControls {
             this.yAxisNumericUpDown.Name = "yAxisNumericUpDown";
             this.yAxisNumericUpDown.Size = new System.Drawing.Size(90, 20);
             this.yAxisNumericUpDown.TabIndex = 1;
-            this.yAxisNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.yAxisNumericUpDown.ValueChanged += new System.EventHandler(this.yAxisNumericUpDown_ValueChanged);
             // 
             // autoYAxisCheckBox
@@ -241,7 +240,6 @@ namespace ViewerControls {
             this.maxBinsNumericUpDown.Name = "maxBinsNumericUpDown";
             this.maxBinsNumericUpDown.Size = new System.Drawing.Size(90, 20);
             this.maxBinsNumericUpDown.TabIndex = 7;
-            this.maxBinsNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.maxBinsNumericUpDown.Value = new decimal(new int[] {
             2000,
             0,
@@ -259,7 +257,6 @@ namespace ViewerControls {
             this.maxBinSizeNumericUpDown.Name = "maxBinSizeNumericUpDown";
             this.maxBinSizeNumericUpDown.Size = new System.Drawing.Size(90, 20);
             this.maxBinSizeNumericUpDown.TabIndex = 4;
-            this.maxBinSizeNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // minBinSizeNumericUpDown
             // 
@@ -272,7 +269,6 @@ namespace ViewerControls {
             this.minBinSizeNumericUpDown.Name = "minBinSizeNumericUpDown";
             this.minBinSizeNumericUpDown.Size = new System.Drawing.Size(90, 20);
             this.minBinSizeNumericUpDown.TabIndex = 3;
-            this.minBinSizeNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // firstBinSizeNumericUpDown
             // 
@@ -290,7 +286,6 @@ namespace ViewerControls {
             this.firstBinSizeNumericUpDown.Name = "firstBinSizeNumericUpDown";
             this.firstBinSizeNumericUpDown.Size = new System.Drawing.Size(90, 20);
             this.firstBinSizeNumericUpDown.TabIndex = 2;
-            this.firstBinSizeNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.firstBinSizeNumericUpDown.Value = new decimal(new int[] {
             100,
             0,

@@ -1,0 +1,91 @@
+using System.Drawing;
+using System.Windows.Forms;
+using C1.Win.C1Chart;
+using TraceData;
+using ViewerControls;
+using Xunit;
+
+namespace Tests
+{
+    public class ViewerTests
+    {
+        private static void AddRow(TraceDataSet data, string command, double start, double finish, double length)
+        {
+            TraceDataSet.traceRow row = (TraceDataSet.traceRow)data.trace.NewRow();
+            row.Command = command;
+            row.Filename = "a.dat";
+            row.Start_Time = start;
+            row.Finish_Time = finish;
+            row.Length = length;
+            data.trace.AddtraceRow(row);
+        }
+
+        private static void AssertPoints(float[] expected, ChartDataSeries series)
+        {
+            PointF[] points = (PointF[])series.PointData.CopyDataOut();
+            Assert.Equal(expected.Length / 2, points.Length);
+            for (int i = 0; i < points.Length; i++)
+            {
+                Assert.Equal(expected[2 * i], points[i].X, 5);
+                Assert.Equal(expected[2 * i + 1], points[i].Y, 5);
+            }
+        }
+
+        [Fact]
+        public void ThroughputSplitsEachRequestOverItsHalfSecondBuckets()
+        {
+            TraceDataSet data = new TraceDataSet();
+            // A read across buckets 0 and 1 gives each half; a write of no duration sits whole in
+            // bucket 2.
+            AddRow(data, "IRP_MJ_READ", 400000, 600000, 4096);
+            AddRow(data, "IRP_MJ_WRITE", 1200000, 1200000, 1000);
+            ThroughputViewer viewer = new ThroughputViewer();
+            viewer.DataSource = data.trace;
+            ChartDataSeriesCollection series = viewer.Chart.ChartGroups[0].ChartData.SeriesList;
+            Forms.WaitFor(() => series[2].PointData.Length > 0);
+
+            AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0 }, series[0]);
+            AssertPoints(new float[] { 1, 0.002f, 1.5f, 0 }, series[1]);
+            AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0.002f, 1.5f, 0 }, series[2]);
+        }
+
+        [Fact]
+        public void HistogramBinCountIsTheSpanOverTheWidthCappedByMaximumBins()
+        {
+            HistogramViewer viewer = new HistogramViewer();
+            ChartDataSeries reads = viewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
+            reads.Y.CopyDataIn(new double[] { 50, 150, 950, 1500 });
+            HistogramProperties dialog = new HistogramProperties(viewer.Chart);
+            Forms.Field<NumericUpDown>(dialog, "firstBinSizeNumericUpDown").Value = 100;
+            Forms.Field<NumericUpDown>(dialog, "minBinSizeNumericUpDown").Value = 0;
+            Forms.Field<NumericUpDown>(dialog, "maxBinSizeNumericUpDown").Value = 1000;
+            Forms.Field<NumericUpDown>(dialog, "maxBinsNumericUpDown").Value = 2000;
+
+            Forms.Call(dialog, "ApplyButton_Click");
+            Assert.Equal(10, reads.Histogram.IntervalNumber);
+            Assert.Equal("1", Forms.Field<TextBox>(dialog, "readOutlierTextBox").Text);
+
+            Forms.Field<NumericUpDown>(dialog, "maxBinsNumericUpDown").Value = 4;
+            Forms.Call(dialog, "ApplyButton_Click");
+            Assert.Equal(4, reads.Histogram.IntervalNumber);
+            Assert.Equal("2", Forms.Field<TextBox>(dialog, "readOutlierTextBox").Text);
+        }
+
+        [Fact]
+        public void PortionOfWholePercentAxisIsEditedInPercent()
+        {
+            PortionOfWholeHistogramViewer viewer = new PortionOfWholeHistogramViewer();
+            viewer.Chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataIn(
+                new PointF[] { new PointF(4, 0.25f), new PointF(16, 0.5f) });
+            ChartProperties dialog = new ChartProperties(viewer.Chart);
+            NumericUpDown max = Forms.Field<NumericUpDown>(dialog, "yAxisMaxNumericUpDown");
+            Assert.Equal(50m, max.Value);
+
+            Forms.Field<CheckBox>(dialog, "autoYAxisCheckBox").Checked = false;
+            max.Value = 25;
+            Forms.Call(dialog, "applyButton_Click");
+            Assert.False(viewer.Chart.ChartArea.AxisY.AutoMax);
+            Assert.Equal(0.25, viewer.Chart.ChartArea.AxisY.Max);
+        }
+    }
+}
