@@ -30,10 +30,10 @@ namespace FS_Analyze
 
             /* Because this is a long initialization, put up a wait box */
             UseWaitCursor = true;
-            // The form stays disabled until parsing completes. CmdCheckBox_CheckedChanged and
-            // fileSelectButton_Click use fileSelectionBox and globalAPViewer, which stay null
-            // until then.
-            Enabled = false;
+            // The form's controls stay disabled until parsing completes. CmdCheckBox_CheckedChanged
+            // and fileSelectButton_Click use fileSelectionBox and globalAPViewer, which stay null
+            // until then. (Mono gives no mouse input to a form that was shown disabled.)
+            panel1.Enabled = tabControl.Enabled = false;
             /* On a new thread to allow other operations to be performed simultaneously */
             done = new AutoResetEvent(false);
             Thread waitBoxThread = new Thread(showWaitBox);
@@ -54,11 +54,13 @@ namespace FS_Analyze
         {
             WaitBox wb = new WaitBox();
             wb.Show();
-            // The wait box has no message loop on its thread, so it repaints itself every 100 ms
-            // until done is set at the end of backgroundWorkerParser_RunWorkerCompleted.
+            // The wait box has no message loop on its thread, so it repaints itself and handles its
+            // messages (Mono shows nothing without them) every 100 ms until done is set at the end
+            // of backgroundWorkerParser_RunWorkerCompleted.
             while (!done.WaitOne(100, false))
             {
                 wb.Refresh();
+                Application.DoEvents();
             }
             wb.Close();
         }
@@ -281,6 +283,7 @@ namespace FS_Analyze
             }
 
             traceDataSetBindingSource.Filter = filter;
+            ((BindingSource)traceDataSetBindingSource.GetRelatedCurrencyManager("trace").List).Filter = filter;
             globalAPViewer.Filter = acf;
             fileSelectionBox.Filter_Changed(this, null);
         }
@@ -522,7 +525,7 @@ namespace FS_Analyze
             decimal avgsequentiality = totalAccesses > 0 ? (decimal)(totalSeqAccesses / totalAccesses) : 0;
 
             s[numStatStrings++] = string.Format("Percentage of sequential accesses: {0:P}\n", avgsequentiality);
-            statsRichTextBox.Lines = s;
+            statsRichTextBox.Text = string.Join("\n", s);
 
         }
 
@@ -563,7 +566,7 @@ namespace FS_Analyze
             // This runs after PerFileAccessViewerInit because the dialog is given perFileAPViewer,
             // which would otherwise still be null.
             FileSelectionBoxInit();
-            Enabled = true;
+            panel1.Enabled = tabControl.Enabled = true;
             UseWaitCursor = false;
             // Releasing the wait box last keeps it up until the form is enabled again.
             done.Set();

@@ -359,7 +359,6 @@ namespace ViewerControls
       { return; }
 
       int colorIndex = 0;
-      RectangleF bounds = new RectangleF(0, 0, 1, 1);
       Rectangle rect = new Rectangle(new Point(0, 0), size);
 
       // if this is a recreate of the image, get rid of the old one
@@ -372,10 +371,10 @@ namespace ViewerControls
       x = new Bitmap(size.Width, size.Height);
 
       Graphics g = Graphics.FromImage(x);
-      // The container maps the unit square onto the whole bitmap, so every coordinate drawn below
+      // The transform maps the unit square onto the whole bitmap, so every coordinate drawn below
       // is a fraction of the image from 0 to 1 rather than a pixel. This is why opRect and the
-      // marker code work in fractions.
-      g.BeginContainer(rect, bounds, GraphicsUnit.Pixel);
+      // marker code work in fractions. (Mono's GDI+ ignores the mapping of a BeginContainer.)
+      g.ScaleTransform(size.Width, size.Height);
       // This brush is used only for USER_MARK bars.
       Brush readBrush = new SolidBrush(Color.FromArgb(255, 255, 255, 0));
       // This is replaced for every non-marker row before it is used.

@@ -65,14 +65,24 @@ namespace C1.Win.C1TrueDBGrid
 
         /// <summary>
         /// Binds the grid to its data source again, so that it shows the source's current rows.
+        /// Mono's BindingSource keeps the list that a related source (the grid's DataMember)
+        /// resolved before its parent's data source changed, so that source is set anew, and the
+        /// grid's own binding too, which makes it generate its columns again.
         /// </summary>
         public void Rebind(bool holdFields)
         {
             object source = DataSource;
             string member = DataMember;
+            if (source is BindingSource && !string.IsNullOrEmpty(member))
+            {
+                BindingSource related = (BindingSource)((BindingSource)source).GetRelatedCurrencyManager(member).List;
+                related.DataSource = null;
+                related.DataSource = source;
+                related.DataMember = member;
+            }
             DataSource = null;
-            DataMember = member;
             DataSource = source;
+            DataMember = member;
         }
     }
 

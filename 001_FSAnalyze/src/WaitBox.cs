@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+namespace FS_Analyze
+{
+    /* Shown while the trace is parsed */
+    public partial class WaitBox : Form
+    {
+        public WaitBox()
+        {
+            InitializeComponent();
+        }
+    }
+}
