@@ -22,6 +22,7 @@ namespace XML_Parser
 			reader = XmlReader.Create(filename, readerSettings);
 			this.filename = filename;
 			Parse(data, names, ref userSettings);
+			reader.Close();
 		}
 		
 		private void Parse (TraceDataSet data, NameList names, ref UserSettings settings)

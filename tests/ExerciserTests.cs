@@ -1,0 +1,155 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using NASPT;
+using TraceData;
+using XML_Parser;
+using Xunit;
+
+namespace Tests
+{
+    public class ExerciserTests
+    {
+        private static Test Named(string name)
+        {
+            Test test = new Test();
+            test.Name = name;
+            return test;
+        }
+
+        private static string[] Names(ArrayList tests)
+        {
+            List<string> names = new List<string>();
+            foreach (Test test in tests)
+                names.Add(test.Name);
+            return names.ToArray();
+        }
+
+        [Fact]
+        public void SpecialSortPutsKnownWorkloadsFirstInItsOrderThenTheRestByName()
+        {
+            ArrayList tests = new ArrayList { Named("Zip"), Named("File copy to NAS"), Named("Alpha"),
+                Named("HD Video Playback"), Named("hd video playback"), Named("Backup") };
+            ArrayList sorted = Test.SpecialSort(tests);
+            Assert.Equal(new[] { "HD Video Playback", "Backup", "File copy to NAS", "Alpha", "hd video playback", "Zip" },
+                Names(sorted));
+            Assert.Equal("Zip", ((Test)tests[0]).Name);
+        }
+
+        [Fact]
+        public void ValidateNamesATestAfterItsFileAndKeepsAGivenName()
+        {
+            Test test = new Test();
+            test.File = @"C:\workloads\Office Productivity.xml";
+            test.Validate();
+            Assert.Equal("Office Productivity", test.Name);
+            test.File = @"C:\workloads\Other.xml";
+            test.Validate();
+            Assert.Equal("Office Productivity", test.Name);
+        }
+
+        [Fact]
+        public void FindIndexOfAndIsInListMatchExactly()
+        {
+            ArrayList tests = new ArrayList { Named("Backup"), Named("Restore"), Named("Restore") };
+            Assert.Same(tests[1], Test.Find("Restore", tests));
+            Assert.Null(Test.Find("restore", tests));
+            Assert.Null(Test.Find("Restore", null));
+            Assert.Equal(1, Test.IndexOf("Restore", tests));
+            Assert.Equal(-1, Test.IndexOf("Missing", tests));
+            Assert.Equal(-1, Test.IndexOf("Backup", null));
+            Assert.True(Test.IsInList("Backup", new ArrayList { "Restore", "Backup" }));
+            Assert.False(Test.IsInList("backup", new ArrayList { "Backup" }));
+        }
+
+        /// <summary>
+        /// Ticks the named tests, sets the target and presses Run, then collects every end.
+        /// </summary>
+        private static List<TestCompleteEventArgs> Run(FormMain form, string target, bool stop, params string[] names)
+        {
+            List<TestCompleteEventArgs> ends = new List<TestCompleteEventArgs>();
+            form.TestComplete += delegate(object sender, TestCompleteEventArgs e) { ends.Add(e); };
+            Forms.Field<TextBox>(form, "textBoxTarget").Text = target;
+            foreach (string name in names)
+                Test.Find(name, Forms.Field<ArrayList>(form, "tests")).checkbox.Checked = true;
+            Forms.Call(form, "buttonRun_Click");
+            if (stop)
+                Forms.Call(form, "buttonStop_Click");
+            Forms.WaitFor(() => !Forms.Field<BackgroundWorker>(form, "backgroundWorker").IsBusy);
+            return ends;
+        }
+
+        private static TraceDataSet Parse(string file)
+        {
+            UserSettings settings = new UserSettings();
+            return TraceTests.Parse(file, ref settings);
+        }
+
+        [Fact]
+        public void RunPreparesTheTargetAndRecordsTheWorkloadsOperations()
+        {
+            string target = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(target);
+            using (FormMain form = new FormMain())
+            {
+                List<TestCompleteEventArgs> ends = Run(form, target, false, "File copy to NAS");
+
+                Assert.Equal(2, ends.Count);
+                Assert.True(ends[0].Prep);
+                Assert.False(ends[1].Prep);
+                Assert.All(ends, e => Assert.Equal(TestStatus.TEST_NORMAL_SUCCESS, e.Status));
+                Assert.EndsWith(" MB/s", ends[1].Text);
+                Assert.Equal(30 * 65536, new FileInfo(Path.Combine(target, "copy.dat")).Length);
+
+                TraceDataSet workload = Parse(Path.Combine(Application.StartupPath, "workloads", "File copy to NAS.xml"));
+                TraceDataSet results = Parse(Path.Combine(Application.StartupPath, "results", "File copy to NAS.xml"));
+                Assert.Equal(workload.trace.Count, results.trace.Count);
+                for (int i = 0; i < workload.trace.Count; i++)
+                {
+                    TraceDataSet.traceRow expected = (TraceDataSet.traceRow)workload.trace.Rows[i];
+                    TraceDataSet.traceRow actual = (TraceDataSet.traceRow)results.trace.Rows[i];
+                    Assert.Equal(expected.Command, actual.Command);
+                    Assert.Equal(expected.Filename, actual.Filename);
+                    Assert.Equal(expected.Offset, actual.Offset);
+                    Assert.Equal(expected.Length, actual.Length);
+                    Assert.True(actual.Finish_Time >= actual.Start_Time);
+                }
+            }
+            Directory.Delete(target, true);
+        }
+
+        [Fact]
+        public void MissingTargetFolderIsReportedForEachTest()
+        {
+            using (FormMain form = new FormMain())
+            {
+                List<TestCompleteEventArgs> ends = Run(form, "/no/such/share", false, "HD Video Playback");
+                Assert.Single(ends);
+                Assert.Equal(TestStatus.TEST_NORMAL_ERROR, ends[0].Status);
+                Assert.Equal("The target folder was not found.", ends[0].Text);
+            }
+        }
+
+        [Fact]
+        public void BatchReportsBatchStatusesAndStopCancelsIt()
+        {
+            string target = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(target);
+            using (FormMain form = new FormMain())
+            {
+                List<TestCompleteEventArgs> ends = Run(form, target, false, "HD Video Playback", "File copy to NAS");
+                Assert.Equal(new[] { "HD Video Playback", "HD Video Playback", "File copy to NAS", "File copy to NAS" },
+                    ends.ConvertAll(e => e.Name).ToArray());
+                Assert.All(ends, e => Assert.Equal(TestStatus.TEST_BATCH_SUCCESS, e.Status));
+
+                ends = Run(form, target, true);
+                Assert.Equal(TestStatus.TEST_BATCH_CANCEL, ends[ends.Count - 1].Status);
+                Assert.Equal("Cancelled", ends[ends.Count - 1].Text);
+            }
+            Directory.Delete(target, true);
+        }
+    }
+}
