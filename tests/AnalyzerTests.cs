@@ -45,6 +45,7 @@ namespace Tests
                 Assert.Contains("Run time: 5.6ms", text);
                 Assert.Contains("read transactions completed in\n <1ms: 3\n >1ms: 1", text);
                 Assert.Contains("Number of files accessed: 2", text);
+                Assert.Equal(2, Forms.Field<C1TrueDBGrid>(form, "PerFileDBGrid").Rows.Count);
             }
         }
 
@@ -90,7 +91,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FileChoiceAndCommandFilterReachThePerFileViewer()
+        public void FileChoiceAndCommandFilterReachTheAccessViewers()
         {
             using (ResultsForm form = Open("trace.xml"))
             {
@@ -105,6 +106,7 @@ namespace Tests
                 Assert.Equal(new ArrayList { "a.dat" }, viewer.Filter);
                 Forms.Field<CheckBox>(form, "readsCheckBox").Checked = false;
                 Assert.Equal(new ArrayList { "IRP_MJ_READ", "a.dat" }, viewer.Filter);
+                Assert.Equal(new ArrayList { "IRP_MJ_READ" }, Forms.Field<AccessPatternViewer>(form, "globalAPViewer").Filter);
                 ((CheckBox)files[1]).Checked = true;
                 Assert.Equal(new ArrayList { "IRP_MJ_READ" }, viewer.Filter);
             }

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
@@ -32,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ThroughputSplitsEachRequestOverItsHalfSecondBuckets()
+        public void ThroughputSplitsEachRequestOverItsBuckets()
         {
             TraceDataSet data = new TraceDataSet();
             // A read across buckets 0 and 1 gives each half; a write of no duration sits whole in
@@ -42,11 +43,19 @@ namespace Tests
             ThroughputViewer viewer = new ThroughputViewer();
             viewer.DataSource = data.trace;
             ChartDataSeriesCollection series = viewer.Chart.ChartGroups[0].ChartData.SeriesList;
-            Forms.WaitFor(() => series[2].PointData.Length > 0);
+            BackgroundWorker worker = Forms.Field<BackgroundWorker>(viewer, "backgroundWorker");
+            Forms.WaitFor(() => series[2].PointData.Length > 0 && !worker.IsBusy);
 
             AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0 }, series[0]);
             AssertPoints(new float[] { 1, 0.002f, 1.5f, 0 }, series[1]);
             AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0.002f, 1.5f, 0 }, series[2]);
+
+            // The properties dialog sets one-second buckets, and the chart is computed again.
+            ThroughputViewerProperties dialog = new ThroughputViewerProperties(viewer);
+            Forms.Field<NumericUpDown>(dialog, "intervalNumericUpDown").Value = 1000000;
+            Forms.Call(dialog, "applyButton_Click");
+            Forms.WaitFor(() => series[2].PointData.Length == 3);
+            AssertPoints(new float[] { 0, 0.004096f, 1, 0.001f, 2, 0 }, series[2]);
         }
 
         [Fact]
