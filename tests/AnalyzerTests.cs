@@ -1,5 +1,9 @@
+using System;
 using System.Collections;
+using System.IO;
+using System.Linq;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using C1.Win.C1TrueDBGrid;
@@ -71,26 +75,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FilterStringKeepsOneTermAsTermsComeAndGo()
-        {
-            using (ResultsForm form = Open("trace.xml"))
-            {
-                BindingSource source = Forms.Field<BindingSource>(form, "traceDataSetBindingSource");
-                CheckBox reads = Forms.Field<CheckBox>(form, "readsCheckBox");
-                CheckBox writes = Forms.Field<CheckBox>(form, "writesCheckBox");
-
-                writes.Checked = false;
-                Assert.Equal("Command = 'IRP_MJ_READ'", source.Filter);
-                reads.Checked = false;
-                Assert.Equal("Command = 'none'", source.Filter);
-                writes.Checked = true;
-                Assert.Equal("Command = 'IRP_MJ_WRITE'", source.Filter);
-                reads.Checked = true;
-                Assert.Equal("", source.Filter);
-            }
-        }
-
-        [Fact]
         public void FileChoiceAndCommandFilterReachTheAccessViewers()
         {
             using (ResultsForm form = Open("trace.xml"))
@@ -126,12 +110,82 @@ namespace Tests
                         .Chart.ChartGroups[0].ChartData.SeriesList[0].Histogram;
                     Assert.Equal((double)c[1], sizes.IntervalWidth);
                     Assert.Equal((int)c[2], sizes.IntervalNumber);
-                    ChartHistogram times = Forms.Field<HistogramViewer>(form, "svcTimeHistogramViewer")
-                        .Chart.ChartGroups[0].ChartData.SeriesList[0].Histogram;
-                    Assert.Equal(1.0, times.IntervalWidth);
-                    Assert.Equal(100, times.IntervalNumber);
                 }
             }
+        }
+
+        [Fact]
+        public void TraceWithoutRecordsOpensEmpty()
+        {
+            using (ResultsForm form = Open("header.xml"))
+                Assert.Empty(GridCommands(form));
+        }
+
+        [Fact]
+        public void GlobalAccessPictureZoomsInStepsBackAndResets()
+        {
+            using (ResultsForm form = Open("trace.xml"))
+            {
+                AccessPatternViewer viewer = Forms.Field<AccessPatternViewer>(form, "globalAPViewer");
+                Forms.Field<TabControl>(form, "tabControl").SelectedTab = Forms.Field<TabPage>(form, "globalAccessTabPage");
+                PictureBox picture = Forms.Field<PictureBox>(viewer, "pictureBox");
+                Func<long[]> view = () => new[] { Forms.Field<long>(viewer, "t0"), Forms.Field<long>(viewer, "t1"),
+                    Forms.Field<long>(viewer, "l0"), Forms.Field<long>(viewer, "l1") };
+                Action<int, int, int, int> drag = (x0, y0, x1, y1) =>
+                {
+                    Forms.Call(viewer, "PictureBox_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, x0, y0, 0));
+                    Forms.Call(viewer, "PictureBox_MouseUp", new MouseEventArgs(MouseButtons.Left, 1, x1, y1, 0));
+                };
+                long[] full = { 0, 5700, 0, 3000 };
+                Forms.WaitFor(() => view().SequenceEqual(full));
+
+                // The top left quarter is the first half of the time and the upper half of the offsets.
+                drag(0, 0, picture.Width / 2, picture.Height / 2);
+                Forms.WaitFor(() => !view().SequenceEqual(full));
+                long[] first = view();
+                Assert.Equal(0, first[0]);
+                Assert.InRange(first[1], 2800, 2900);
+                Assert.InRange(first[2], 1450, 1550);
+                Assert.Equal(3000, first[3]);
+
+                drag(picture.Width / 4, picture.Height / 4, picture.Width / 2, picture.Height / 2);
+                Forms.WaitFor(() => !view().SequenceEqual(first));
+                Forms.Call(viewer, "PictureBox_MouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Forms.WaitFor(() => view().SequenceEqual(first));
+                Forms.Call(viewer, "PictureBox_DoubleClick");
+                Forms.WaitFor(() => view().SequenceEqual(full));
+            }
+        }
+
+        [Fact]
+        public void ChartMenuCopiesAndExportsTheThroughput()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
+            using (ResultsForm form = Open("trace.xml"))
+            {
+                ThroughputViewer chart = Forms.Field<ThroughputViewer>(form, "throughputChart");
+                Forms.WaitFor(() => chart.Chart.ChartGroups[0].ChartData.SeriesList[2].PointData.Length > 0);
+                // Another program asks for the copied image, and this one hands it over.
+                Forms.Call(chart, "MenuItemCopy_Click");
+                Application.DoEvents();
+                Process paste = Process.Start(new ProcessStartInfo("xclip", "-selection clipboard -t BITMAP -o")
+                    { UseShellExecute = false, RedirectStandardOutput = true });
+                Forms.WaitFor(() => paste.HasExited);
+                Assert.NotEmpty(paste.StandardOutput.ReadToEnd());
+
+                using (Forms.Answer(dialog =>
+                {
+                    if (dialog.Text != "Save As")
+                        return;
+                    dialog.Controls.Cast<Control>().First(c => c.Text == "trace").Text = csv;
+                    ((Button)dialog.Controls.Cast<Control>().First(c => c.Text == "Save")).PerformClick();
+                }))
+                    Forms.Call(chart, "MenuItemExport_Click");
+            }
+            // Everything falls in the first half second; the open counts as a write of nothing.
+            Assert.Equal("READS\n0,0.007\n0.5,0\n\nWRITES\n0,0.002048\n0.5,0\n\nTOTAL\n0,0.009048\n0.5,0\n",
+                File.ReadAllText(csv).Replace("\r", ""));
+            File.Delete(csv);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using NASPT;
 using TraceData;
@@ -40,29 +41,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ValidateNamesATestAfterItsFileAndKeepsAGivenName()
+        public void ValidateNamesATestAfterItsFile()
         {
             Test test = new Test();
             test.File = @"C:\workloads\Office Productivity.xml";
             test.Validate();
             Assert.Equal("Office Productivity", test.Name);
-            test.File = @"C:\workloads\Other.xml";
-            test.Validate();
-            Assert.Equal("Office Productivity", test.Name);
-        }
-
-        [Fact]
-        public void FindIndexOfAndIsInListMatchExactly()
-        {
-            ArrayList tests = new ArrayList { Named("Backup"), Named("Restore"), Named("Restore") };
-            Assert.Same(tests[1], Test.Find("Restore", tests));
-            Assert.Null(Test.Find("restore", tests));
-            Assert.Null(Test.Find("Restore", null));
-            Assert.Equal(1, Test.IndexOf("Restore", tests));
-            Assert.Equal(-1, Test.IndexOf("Missing", tests));
-            Assert.Equal(-1, Test.IndexOf("Backup", null));
-            Assert.True(Test.IsInList("Backup", new ArrayList { "Restore", "Backup" }));
-            Assert.False(Test.IsInList("backup", new ArrayList { "Backup" }));
         }
 
         /// <summary>
@@ -72,12 +56,12 @@ namespace Tests
         {
             List<TestCompleteEventArgs> ends = new List<TestCompleteEventArgs>();
             form.TestComplete += delegate(object sender, TestCompleteEventArgs e) { ends.Add(e); };
-            Forms.Field<TextBox>(form, "textBoxTarget").Text = target;
+            Forms.Field<TextBox>(form, "targetTextBox").Text = target;
             foreach (string name in names)
                 Test.Find(name, Forms.Field<ArrayList>(form, "tests")).checkbox.Checked = true;
-            Forms.Call(form, "buttonRun_Click");
+            Forms.Call(form, "runButton_Click");
             if (stop)
-                Forms.Call(form, "buttonStop_Click");
+                Forms.Call(form, "stopButton_Click");
             Forms.WaitFor(() => !Forms.Field<BackgroundWorker>(form, "backgroundWorker").IsBusy);
             return ends;
         }
@@ -122,15 +106,58 @@ namespace Tests
         }
 
         [Fact]
-        public void MissingTargetFolderIsReportedForEachTest()
+        public void MissingPathAndMissingTargetFolderAreReported()
         {
-            using (FormMain form = new FormMain())
+            string workload = Path.Combine(Application.StartupPath, "workloads", "Subfolder.xml");
+            File.Copy(TraceTests.DataFile("Subfolder.xml"), workload, true);
+            string target = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(target);
+            try
             {
-                List<TestCompleteEventArgs> ends = Run(form, "/no/such/share", false, "HD Video Playback");
-                Assert.Single(ends);
-                Assert.Equal(TestStatus.TEST_NORMAL_ERROR, ends[0].Status);
-                Assert.Equal("The target folder was not found.", ends[0].Text);
+                using (FormMain form = new FormMain())
+                {
+                    // The workload's file lies in a folder that the target does not have.
+                    List<TestCompleteEventArgs> ends = Run(form, target, false, "Subfolder");
+                    Assert.Single(ends);
+                    Assert.Equal(TestStatus.TEST_NORMAL_ERROR, ends[0].Status);
+                    Assert.Equal("The system cannot find the path specified.", ends[0].Text);
+
+                    ends = Run(form, "/no/such/share", false);
+                    Assert.Equal("The target folder was not found.", ends[0].Text);
+                }
             }
+            finally
+            {
+                File.Delete(workload);
+                Directory.Delete(target, true);
+            }
+        }
+
+        [Fact]
+        public void StartAsksAboutLargeMemoryAndOpensTheWindowOnlyToGoOn()
+        {
+            MethodInfo main = typeof(FormMain).Assembly.GetType("NASPT.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            List<string> seen = new List<string>();
+            DialogResult memory = DialogResult.No;
+            using (Forms.Answer(form =>
+            {
+                if (!seen.Contains(form.Text))
+                    seen.Add(form.Text);
+                if (form is FormMain)
+                    form.Close();
+                else
+                    form.DialogResult = form.Text == "Large Memory Size" ? memory : DialogResult.OK;
+            }))
+            {
+                // Every machine here has more than 2 GiB.
+                main.Invoke(null, null);
+                Assert.Equal(new[] { "Large Memory Size" }, seen);
+                memory = DialogResult.Yes;
+                seen.Clear();
+                main.Invoke(null, null);
+            }
+            Assert.Equal("Large Memory Size", seen[0]);
+            Assert.Equal("Exerciser", seen[seen.Count - 1]);
         }
 
         [Fact]

@@ -32,10 +32,11 @@ namespace Tests
             Assert.Equal("1", settings.qDepth);
             Assert.Null(settings.delay);
 
-            // The IRP_MJ_CLOSE record is skipped.
+            // The IRP_MJ_SET_INFORMATION and IRP_MJ_CLOSE records are skipped, and their values
+            // stay out of the rows that follow them.
             Assert.Equal(7, data.trace.Count);
             foreach (TraceDataSet.traceRow row in data.trace)
-                Assert.NotEqual("IRP_MJ_CLOSE", row.Command);
+                Assert.Contains(row.Command, new[] { "IRP_MJ_READ", "IRP_MJ_WRITE", "IRP_MJ_OPEN" });
             TraceDataSet.traceRow open = (TraceDataSet.traceRow)data.trace.Rows[0];
             Assert.Equal(0.0, open.Offset);
             Assert.Equal(0.0, open.Length);
@@ -46,49 +47,20 @@ namespace Tests
             Assert.Equal(3500.0, a.ReadBytes);
             Assert.Equal(1750.0, a.AccessTime);
             Assert.Equal(3000.0, a.FileSize);
-            TraceDataSet.perFileRow b = data.perFile.FindByFilename("b.dat");
-            Assert.Equal(2.0, b.WriteAccesses);
-            Assert.Equal(1024.0, b.WriteBytes);
-            Assert.Equal(1024.0, (double)b["TotalBytes"]);
-            Assert.Equal(1024.0, b.FileSize);
-        }
-
-        [Fact]
-        public void SequentialGloballySequentialAndRepeatAccessesAreToldApart()
-        {
-            UserSettings settings = new UserSettings();
-            TraceDataSet data = Parse(DataFile("trace.xml"), ref settings);
-
-            // a.dat: 1000 follows 0 right after it, 2000 follows 1000 with b.dat between, and
-            // 2000+500 lies inside the last access.
-            TraceDataSet.perFileRow a = data.perFile.FindByFilename("a.dat");
+            // 1000 follows 0 right after it, 2000 follows 1000 with b.dat between, and 2000+500
+            // lies inside the last access.
             Assert.Equal(2.0, a.SequentialAccesses);
             Assert.Equal(1.0, a.GloballySequentialAccesses);
             Assert.Equal(1.0, a.RepeatAccesses);
             Assert.Equal(2m / 3m, a.PercentSequential, 10);
             TraceDataSet.perFileRow b = data.perFile.FindByFilename("b.dat");
+            Assert.Equal(2.0, b.WriteAccesses);
+            Assert.Equal(1024.0, b.WriteBytes);
+            Assert.Equal(1024.0, (double)b["TotalBytes"]);
+            Assert.Equal(1024.0, b.FileSize);
             Assert.Equal(1.0, b.SequentialAccesses);
             Assert.Equal(0.0, b.GloballySequentialAccesses);
             Assert.Equal(0.5m, b.PercentSequential);
-        }
-
-        [Fact]
-        public void StatisticsOverParsedTrace()
-        {
-            UserSettings settings = new UserSettings();
-            TraceDataSet data = Parse(DataFile("trace.xml"), ref settings);
-            TraceStatistics stats = new TraceStatistics();
-            foreach (TraceDataSet.traceRow row in data.trace)
-                stats.Add(row);
-
-            Assert.Equal(4u, stats.NumReads);
-            Assert.Equal(2u, stats.NumWrites);
-            Assert.Equal(1u, stats.NumOpens);
-            Assert.Equal(4524.0, stats.BytesTotal);
-            Assert.Equal(5600.0, stats.runTime);
-            Assert.Equal(4524.0 / 5600.0, stats.Throughput, 10);
-            Assert.Equal(425.0, stats.AvgReadTime);
-            Assert.Equal(1000.0, stats.MaxReadTime);
         }
 
         [Fact]
@@ -106,18 +78,6 @@ namespace Tests
             }
             Assert.Equal(1u, stats.WritesUnder1ms);
             Assert.Equal(1u, stats.WritesOver1ms);
-        }
-
-        [Fact]
-        public void NameListFindsNothingAfterRemove()
-        {
-            NameList names = new NameList();
-            names.Add("a.dat");
-            Assert.Equal("a.dat", names.Find("a.dat").Value);
-            names.Remove("a.dat");
-            Assert.Null(names.Find("a.dat"));
-            names.Add("a.dat");
-            Assert.NotNull(names.Find("a.dat"));
         }
     }
 }

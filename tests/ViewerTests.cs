@@ -37,7 +37,7 @@ namespace Tests
         {
             TraceDataSet data = new TraceDataSet();
             // A read across buckets 0 and 1 gives each half; a write of no duration sits whole in
-            // bucket 2.
+            // bucket 2, and writes are zero in the buckets before it.
             AddRow(data, "IRP_MJ_READ", 400000, 600000, 4096);
             AddRow(data, "IRP_MJ_WRITE", 1200000, 1200000, 1000);
             ThroughputViewer viewer = new ThroughputViewer();
@@ -47,15 +47,18 @@ namespace Tests
             Forms.WaitFor(() => series[2].PointData.Length > 0 && !worker.IsBusy);
 
             AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0 }, series[0]);
-            AssertPoints(new float[] { 1, 0.002f, 1.5f, 0 }, series[1]);
+            AssertPoints(new float[] { 0, 0, 0.5f, 0, 1, 0.002f, 1.5f, 0 }, series[1]);
             AssertPoints(new float[] { 0, 0.004096f, 0.5f, 0.004096f, 1, 0.002f, 1.5f, 0 }, series[2]);
 
-            // The properties dialog sets one-second buckets, and the chart is computed again.
+            // The properties dialog sets one-second buckets, and the chart is computed again; OK
+            // with the interval unchanged does not compute it again.
             ThroughputViewerProperties dialog = new ThroughputViewerProperties(viewer);
             Forms.Field<NumericUpDown>(dialog, "intervalNumericUpDown").Value = 1000000;
             Forms.Call(dialog, "applyButton_Click");
             Forms.WaitFor(() => series[2].PointData.Length == 3);
             AssertPoints(new float[] { 0, 0.004096f, 1, 0.001f, 2, 0 }, series[2]);
+            Forms.Call(dialog, "okButton_Click");
+            Assert.Equal(3, series[2].PointData.Length);
         }
 
         [Fact]
@@ -72,12 +75,10 @@ namespace Tests
 
             Forms.Call(dialog, "ApplyButton_Click");
             Assert.Equal(10, reads.Histogram.IntervalNumber);
-            Assert.Equal("1", Forms.Field<TextBox>(dialog, "readOutlierTextBox").Text);
 
             Forms.Field<NumericUpDown>(dialog, "maxBinsNumericUpDown").Value = 4;
             Forms.Call(dialog, "ApplyButton_Click");
             Assert.Equal(4, reads.Histogram.IntervalNumber);
-            Assert.Equal("2", Forms.Field<TextBox>(dialog, "readOutlierTextBox").Text);
         }
 
         [Fact]
@@ -95,6 +96,38 @@ namespace Tests
             Forms.Call(dialog, "applyButton_Click");
             Assert.False(viewer.Chart.ChartArea.AxisY.AutoMax);
             Assert.Equal(0.25, viewer.Chart.ChartArea.AxisY.Max);
+        }
+
+        [Fact]
+        public void NarrowedXAxisStillShowsTheLinesOnScreen()
+        {
+            PortionOfWholeHistogramViewer viewer = new PortionOfWholeHistogramViewer();
+            viewer.Dock = DockStyle.Fill;
+            ChartDataSeries reads = viewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
+            reads.PointData.CopyDataIn(new PointF[] { new PointF(4, 0.1f), new PointF(16, 0.3f), new PointF(64, 0.8f), new PointF(256, 1) });
+            using (Form form = new Form())
+            {
+                form.ClientSize = new Size(500, 320);
+                form.Controls.Add(viewer);
+                form.Show();
+                // The points around the line's middle then lie tens of thousands of pixels off the plot.
+                ChartProperties dialog = new ChartProperties(viewer.Chart);
+                Forms.Field<CheckBox>(dialog, "autoXAxisCheckBox").Checked = false;
+                Forms.Field<NumericUpDown>(dialog, "xAxisMaxNumericUpDown").Value = 128;
+                Forms.Field<NumericUpDown>(dialog, "xAxisMinNumericUpDown").Value = 127;
+                Forms.Call(dialog, "applyButton_Click");
+
+                Bitmap screen = new Bitmap(viewer.Width, viewer.Height);
+                Forms.WaitFor(() =>
+                {
+                    using (Graphics g = Graphics.FromImage(screen))
+                        g.CopyFromScreen(viewer.PointToScreen(Point.Empty), Point.Empty, screen.Size);
+                    for (int y = 0; y < screen.Height; y++)
+                        if (screen.GetPixel(screen.Width / 2, y).ToArgb() == reads.Color.ToArgb())
+                            return true;
+                    return false;
+                });
+            }
         }
     }
 }

@@ -41,7 +41,7 @@ namespace XML_Parser
 			TraceDataSet.traceRow prevRow;
 			// Header fields are read only before the first RECORD; a HEADER that comes after
 			// records is never parsed.
-			while (!reader.IsStartElement("RECORD")) {
+			while (!reader.EOF && !reader.IsStartElement("RECORD")) {
 				if (reader.IsStartElement("HEADER")) {
 					// This loop reads nodes until the HEADER end tag and copies each known child's
 					// text into the settings.
@@ -226,9 +226,9 @@ namespace XML_Parser
 								perRow.FileSize = row.Offset + row.Length;
 						}
 					}
-					// Re-initialize row values to nulls for next row
-					row = (TraceDataSet.traceRow)data.trace.NewRow();
 			    }
+			    // Re-initialize row values to nulls for next row
+			    row = (TraceDataSet.traceRow)data.trace.NewRow();
 			  } // end if
 			} // end else
 			}

@@ -400,7 +400,6 @@ namespace ViewerControls
             
             foreach (System.Data.DataRow row in DataSource.Rows)
             {
-                curr_start_index = start_index;
                 // Bucket number is the time divided by the interval, truncated. For example,
                 // 1,200,000 / 500,000 gives bucket 2.
                 start_index = (int)((double)row.ItemArray[startTimeCol] / interval);
@@ -416,6 +415,7 @@ namespace ViewerControls
 					if (!sortedWrites.ContainsKey(i))
 						sortedWrites[i] = 0;
 				}
+				curr_start_index = start_index;
 
 				// A request adds a share of its length to every bucket from its start bucket to
 				// its finish bucket, inclusive.

@@ -27,7 +27,7 @@ namespace ViewerControls
 		// Ok button
 		private void okButton_Click(object sender, System.EventArgs e)
 		{
-			this.viewer.Interval = (double)this.intervalNumericUpDown.Value;
+			applyButton_Click(sender, e);
 			// Hidden rather than closed, so the same instance can be shown again.
 			this.Hide();
 		}
@@ -35,7 +35,9 @@ namespace ViewerControls
 		// Apply button
 		private void applyButton_Click(object sender, System.EventArgs e)
 		{
-			this.viewer.Interval = (double)this.intervalNumericUpDown.Value;
+			// An unchanged interval is not recomputed: the viewer's worker may still be busy.
+			if (this.viewer.Interval != (double)this.intervalNumericUpDown.Value)
+				this.viewer.Interval = (double)this.intervalNumericUpDown.Value;
 		}
 
 		#region Component Designer Generated Code

@@ -15,7 +15,7 @@ using System.Windows.Forms;
 namespace C1.Win.C1Chart
 {
 	public enum SeriesDisplayEnum { Show, Hide }
-	public enum IntervalMethodEnum { Automatic, SemiAutomatic }
+	public enum IntervalMethodEnum { SemiAutomatic }
 	public enum DisplayTypeEnum { None, Histogram }
 	public enum PlotElementEnum { HLPoint }
 	public enum FormatEnum { General, Percent, Custom }
@@ -38,7 +38,7 @@ namespace C1.Win.C1Chart
 
 		/// <summary>
 		/// One setting per line: "Series=Label,Color" adds a series to the first group, and
-		/// "AxisX.Text=", "AxisY.AnnoFormat=" or "AxisY.AnnoFormatString=" set an axis.
+		/// "AxisX.Text=" or "AxisY.AnnoFormat=" set an axis.
 		/// </summary>
 		public string PropBag
 		{
@@ -66,8 +66,6 @@ namespace C1.Win.C1Chart
 						axis.Text = text;
 					else if (key.EndsWith(".AnnoFormat"))
 						axis.AnnoFormat = (FormatEnum)Enum.Parse(typeof(FormatEnum), text);
-					else if (key.EndsWith(".AnnoFormatString"))
-						axis.AnnoFormatString = text;
 				}
 				DataChanged();
 			}
@@ -101,8 +99,8 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		public void SaveImage(ImageFormat format)
 		{
-			using (Bitmap image = Render())
-				Clipboard.SetImage(image);
+			// Not disposed: Mono's clipboard reads the image only when another program asks for it.
+			Clipboard.SetImage(Render());
 		}
 
 		/// <summary>
@@ -154,7 +152,10 @@ namespace C1.Win.C1Chart
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			Draw(e.Graphics, ClientRectangle);
+			// Drawn as saved images are: X11 holds no coordinates as far off the plot as narrowed
+			// axes put some points.
+			using (Bitmap image = Render())
+				e.Graphics.DrawImage(image, 0, 0);
 		}
 
 		private Bitmap Render()
@@ -704,7 +705,6 @@ namespace C1.Win.C1Chart
 		public string AnnoFormatString
 		{
 			get { return annoFormatString; }
-			set { annoFormatString = value; chart.DataChanged(); }
 		}
 
 		public bool AutoMax
@@ -749,8 +749,6 @@ namespace C1.Win.C1Chart
 		{
 			if (annoFormat == FormatEnum.Percent)
 				return value.ToString("P0");
-			if (annoFormat == FormatEnum.Custom)
-				return value.ToString(annoFormatString);
 			return value.ToString("G4");
 		}
 	}

@@ -16,73 +16,73 @@ namespace NASPT
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.labelTarget = new System.Windows.Forms.Label();
-            this.textBoxTarget = new System.Windows.Forms.TextBox();
-            this.buttonRun = new System.Windows.Forms.Button();
-            this.buttonStop = new System.Windows.Forms.Button();
-            this.pictureBoxLight = new System.Windows.Forms.PictureBox();
+            this.targetLabel = new System.Windows.Forms.Label();
+            this.targetTextBox = new System.Windows.Forms.TextBox();
+            this.runButton = new System.Windows.Forms.Button();
+            this.stopButton = new System.Windows.Forms.Button();
+            this.lightPictureBox = new System.Windows.Forms.PictureBox();
             this.testsPanel = new System.Windows.Forms.Panel();
             this.backgroundWorker = new System.ComponentModel.BackgroundWorker();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxLight)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lightPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
-            // labelTarget
+            // targetLabel
             // 
-            this.labelTarget.AutoSize = true;
-            this.labelTarget.Location = new System.Drawing.Point(12, 15);
-            this.labelTarget.Name = "labelTarget";
-            this.labelTarget.Size = new System.Drawing.Size(71, 13);
-            this.labelTarget.TabIndex = 0;
-            this.labelTarget.Text = "Target folder:";
+            this.targetLabel.AutoSize = true;
+            this.targetLabel.Location = new System.Drawing.Point(12, 15);
+            this.targetLabel.Name = "targetLabel";
+            this.targetLabel.Size = new System.Drawing.Size(71, 13);
+            this.targetLabel.TabIndex = 0;
+            this.targetLabel.Text = "Target folder:";
             // 
-            // textBoxTarget
+            // targetTextBox
             // 
-            this.textBoxTarget.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.targetTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxTarget.Location = new System.Drawing.Point(89, 12);
-            this.textBoxTarget.Name = "textBoxTarget";
-            this.textBoxTarget.Size = new System.Drawing.Size(217, 20);
-            this.textBoxTarget.TabIndex = 1;
-            this.textBoxTarget.TextChanged += new System.EventHandler(this.textBoxTarget_TextChanged);
+            this.targetTextBox.Location = new System.Drawing.Point(89, 12);
+            this.targetTextBox.Name = "targetTextBox";
+            this.targetTextBox.Size = new System.Drawing.Size(217, 20);
+            this.targetTextBox.TabIndex = 1;
+            this.targetTextBox.TextChanged += new System.EventHandler(this.targetTextBox_TextChanged);
             // 
-            // buttonRun
+            // runButton
             // 
-            this.buttonRun.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonRun.Image = global::NASPerf.Properties.Resources.RunButton;
-            this.buttonRun.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.buttonRun.Location = new System.Drawing.Point(312, 10);
-            this.buttonRun.Name = "buttonRun";
-            this.buttonRun.Size = new System.Drawing.Size(60, 23);
-            this.buttonRun.TabIndex = 2;
-            this.buttonRun.Text = "Run";
-            this.buttonRun.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.buttonRun.UseVisualStyleBackColor = true;
-            this.buttonRun.Click += new System.EventHandler(this.buttonRun_Click);
+            this.runButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.runButton.Image = global::NASPerf.Properties.Resources.RunButton;
+            this.runButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.runButton.Location = new System.Drawing.Point(312, 10);
+            this.runButton.Name = "runButton";
+            this.runButton.Size = new System.Drawing.Size(60, 23);
+            this.runButton.TabIndex = 2;
+            this.runButton.Text = "Run";
+            this.runButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.runButton.UseVisualStyleBackColor = true;
+            this.runButton.Click += new System.EventHandler(this.runButton_Click);
             // 
-            // buttonStop
+            // stopButton
             // 
-            this.buttonStop.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonStop.Enabled = false;
-            this.buttonStop.Image = global::NASPerf.Properties.Resources.StopButton;
-            this.buttonStop.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.buttonStop.Location = new System.Drawing.Point(378, 10);
-            this.buttonStop.Name = "buttonStop";
-            this.buttonStop.Size = new System.Drawing.Size(60, 23);
-            this.buttonStop.TabIndex = 3;
-            this.buttonStop.Text = "Stop";
-            this.buttonStop.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.buttonStop.UseVisualStyleBackColor = true;
-            this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
+            this.stopButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.stopButton.Enabled = false;
+            this.stopButton.Image = global::NASPerf.Properties.Resources.StopButton;
+            this.stopButton.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.stopButton.Location = new System.Drawing.Point(378, 10);
+            this.stopButton.Name = "stopButton";
+            this.stopButton.Size = new System.Drawing.Size(60, 23);
+            this.stopButton.TabIndex = 3;
+            this.stopButton.Text = "Stop";
+            this.stopButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.stopButton.UseVisualStyleBackColor = true;
+            this.stopButton.Click += new System.EventHandler(this.stopButton_Click);
             // 
-            // pictureBoxLight
+            // lightPictureBox
             // 
-            this.pictureBoxLight.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.pictureBoxLight.Image = global::NASPerf.Properties.Resources.GreenLightOff;
-            this.pictureBoxLight.Location = new System.Drawing.Point(444, 14);
-            this.pictureBoxLight.Name = "pictureBoxLight";
-            this.pictureBoxLight.Size = new System.Drawing.Size(16, 16);
-            this.pictureBoxLight.TabIndex = 4;
-            this.pictureBoxLight.TabStop = false;
+            this.lightPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lightPictureBox.Image = global::NASPerf.Properties.Resources.GreenLightOff;
+            this.lightPictureBox.Location = new System.Drawing.Point(444, 14);
+            this.lightPictureBox.Name = "lightPictureBox";
+            this.lightPictureBox.Size = new System.Drawing.Size(16, 16);
+            this.lightPictureBox.TabIndex = 4;
+            this.lightPictureBox.TabStop = false;
             // 
             // testsPanel
             // 
@@ -110,24 +110,24 @@ namespace NASPT
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(472, 262);
             this.Controls.Add(this.testsPanel);
-            this.Controls.Add(this.pictureBoxLight);
-            this.Controls.Add(this.buttonStop);
-            this.Controls.Add(this.buttonRun);
-            this.Controls.Add(this.textBoxTarget);
-            this.Controls.Add(this.labelTarget);
+            this.Controls.Add(this.lightPictureBox);
+            this.Controls.Add(this.stopButton);
+            this.Controls.Add(this.runButton);
+            this.Controls.Add(this.targetTextBox);
+            this.Controls.Add(this.targetLabel);
             this.Name = "FormMain";
             this.Text = "Exerciser";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxLight)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lightPictureBox)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
         }
 
-        private System.Windows.Forms.Label labelTarget;
-        private System.Windows.Forms.TextBox textBoxTarget;
-        private System.Windows.Forms.Button buttonRun;
-        private System.Windows.Forms.Button buttonStop;
-        private System.Windows.Forms.PictureBox pictureBoxLight;
+        private System.Windows.Forms.Label targetLabel;
+        private System.Windows.Forms.TextBox targetTextBox;
+        private System.Windows.Forms.Button runButton;
+        private System.Windows.Forms.Button stopButton;
+        private System.Windows.Forms.PictureBox lightPictureBox;
         private System.Windows.Forms.Panel testsPanel;
         private System.ComponentModel.BackgroundWorker backgroundWorker;
     }

@@ -68,13 +68,13 @@ namespace NASPT
         }
 
         /* A test is prepared on one target; another target needs it prepared again */
-        private void textBoxTarget_TextChanged(object sender, EventArgs e)
+        private void targetTextBox_TextChanged(object sender, EventArgs e)
         {
             foreach (Test test in tests)
                 test.Prepared = false;
         }
 
-        private void buttonRun_Click(object sender, EventArgs e)
+        private void runButton_Click(object sender, EventArgs e)
         {
             ArrayList selected = new ArrayList();
             foreach (Test test in tests)
@@ -88,12 +88,12 @@ namespace NASPT
             if (selected.Count == 0)
                 return;
 
-            buttonRun.Enabled = false;
-            buttonStop.Enabled = true;
-            backgroundWorker.RunWorkerAsync(new object[] { textBoxTarget.Text, selected });
+            runButton.Enabled = false;
+            stopButton.Enabled = true;
+            backgroundWorker.RunWorkerAsync(new object[] { targetTextBox.Text, selected });
         }
 
-        private void buttonStop_Click(object sender, EventArgs e)
+        private void stopButton_Click(object sender, EventArgs e)
         {
             backgroundWorker.CancelAsync();
         }
@@ -112,12 +112,14 @@ namespace NASPT
             {
                 TestCompleteEventArgs result = new TestCompleteEventArgs(batch ? TestStatus.TEST_BATCH_SUCCESS : TestStatus.TEST_NORMAL_SUCCESS);
                 result.Name = test.Name;
+                bool targetFound = false;
                 try
                 {
                     if (backgroundWorker.CancellationPending)
                         throw new OperationCanceledException();
                     if (!Directory.Exists(target))
                         throw new DirectoryNotFoundException(target);
+                    targetFound = true;
                     TraceDataSet workload = LoadTrace(test.File);
                     if (!test.Prepared)
                     {
@@ -146,7 +148,7 @@ namespace NASPT
                 catch (Exception ex)
                 {
                     result.Status = batch ? TestStatus.TEST_BATCH_ERROR : TestStatus.TEST_NORMAL_ERROR;
-                    result.Text = ErrorMessage(ex);
+                    result.Text = targetFound ? ErrorMessage(ex) : Resources.DNFEMessage;
                 }
                 backgroundWorker.ReportProgress(Completed, result);
             }
@@ -154,8 +156,6 @@ namespace NASPT
 
         private static string ErrorMessage(Exception ex)
         {
-            if (ex is DirectoryNotFoundException)
-                return Resources.DNFEMessage;
             if (ex is IOException)
             {
                 switch (ex.HResult & 0xFFFF)
@@ -278,11 +278,11 @@ namespace NASPT
             switch (e.ProgressPercentage)
             {
                 case Preparing:
-                    pictureBoxLight.Image = Resources.YellowLightOn;
+                    lightPictureBox.Image = Resources.YellowLightOn;
                     ((Test)e.UserState).statusLabel.Text = "Preparing...";
                     break;
                 case Running:
-                    pictureBoxLight.Image = Resources.GreenLightOn;
+                    lightPictureBox.Image = Resources.GreenLightOn;
                     ((Test)e.UserState).statusLabel.Text = "Running...";
                     break;
                 case Completed:
@@ -299,9 +299,9 @@ namespace NASPT
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            pictureBoxLight.Image = Resources.GreenLightOff;
-            buttonRun.Enabled = true;
-            buttonStop.Enabled = false;
+            lightPictureBox.Image = Resources.GreenLightOff;
+            runButton.Enabled = true;
+            stopButton.Enabled = false;
         }
     }
 }
