@@ -110,7 +110,7 @@ namespace Tests
                 form.ClientSize = new Size(500, 320);
                 form.Controls.Add(viewer);
                 form.Show();
-                // The points around the line's middle then lie tens of thousands of pixels off the plot.
+                // The ends of the segment across 127..128 then lie tens of thousands of pixels off the plot.
                 ChartProperties dialog = new ChartProperties(viewer.Chart);
                 Forms.Field<CheckBox>(dialog, "autoXAxisCheckBox").Checked = false;
                 Forms.Field<NumericUpDown>(dialog, "xAxisMaxNumericUpDown").Value = 128;
