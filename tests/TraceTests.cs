@@ -64,20 +64,23 @@ namespace Tests
         }
 
         [Fact]
-        public void ExactlyOneMillisecondCountsAsOver()
+        public void ExactlyOneMillisecondCountsAsOverAndAStartAtZeroIsKept()
         {
             TraceDataSet data = new TraceDataSet();
             TraceStatistics stats = new TraceStatistics();
+            double start = 0;
             foreach (double time in new double[] { 999, 1000 })
             {
                 TraceDataSet.traceRow row = (TraceDataSet.traceRow)data.trace.NewRow();
                 row.Command = "IRP_MJ_WRITE";
-                row.Start_Time = 1;
-                row.Finish_Time = 1 + time;
+                row.Start_Time = start;
+                row.Finish_Time = start += time;
                 stats.Add(row);
             }
             Assert.Equal(1u, stats.WritesUnder1ms);
             Assert.Equal(1u, stats.WritesOver1ms);
+            // The first record starts at 0, which is a time like any other.
+            Assert.Equal(1999.0, stats.runTime);
         }
     }
 }

@@ -12,6 +12,7 @@ namespace TraceData
         uint numReads, numWrites, numOpens;
         double totalReadTime, totalWriteTime, totalOpenTime;
         double start, finish;
+        bool started;
 
         public double BytesTotal
         {
@@ -60,7 +61,7 @@ namespace TraceData
             Clear();
         }
         /// <summary>
-        /// Resetting start to zero restores the unset marker Add relies on.
+        /// Clearing started lets Add take the next record's start again.
         /// </summary>
         public void Clear()
         {
@@ -72,15 +73,16 @@ namespace TraceData
 
             numReads = numWrites = numOpens = 0;
             totalReadTime = totalWriteTime = totalOpenTime = start = finish = 0;
+            started = false;
         }
 
         public void Add(TraceDataSet.traceRow item)
         {
             double dt = item.Finish_Time - item.Start_Time;
 
-            // Zero marks start as unset, so it takes the first record's start. Finish is the last
+            // Start is the first added record's start, whatever its value. Finish is the last
             // added record's finish, not the latest one, so records are expected in time order.
-            if (start == 0) start = item.Start_Time;
+            if (!started) { start = item.Start_Time; started = true; }
             finish = item.Finish_Time;
             // Other commands still stretch start and finish but change nothing else.
             switch (item.Command)
