@@ -139,6 +139,8 @@ namespace Tests
             MethodInfo main = typeof(FormMain).Assembly.GetType("NASPT.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             List<string> seen = new List<string>();
             DialogResult memory = DialogResult.No;
+            FieldInfo os = typeof(Environment).GetField("os", BindingFlags.NonPublic | BindingFlags.Static);
+            object system = os.GetValue(null);
             using (Forms.Answer(form =>
             {
                 if (!seen.Contains(form.Text))
@@ -155,9 +157,22 @@ namespace Tests
                 memory = DialogResult.Yes;
                 seen.Clear();
                 main.Invoke(null, null);
+                Assert.Equal("Large Memory Size", seen[0]);
+                Assert.Equal("Exerciser", seen[seen.Count - 1]);
+
+                // A system that reports 10.0, as Windows 10 does, gets the notice and then the window.
+                seen.Clear();
+                os.SetValue(null, new OperatingSystem(PlatformID.Unix, new Version(10, 0)));
+                try
+                {
+                    main.Invoke(null, null);
+                }
+                finally
+                {
+                    os.SetValue(null, system);
+                }
             }
-            Assert.Equal("Large Memory Size", seen[0]);
-            Assert.Equal("Exerciser", seen[seen.Count - 1]);
+            Assert.Equal(new[] { "Large Memory Size", "NASPT support notice", "Exerciser" }, seen);
         }
 
         [Fact]

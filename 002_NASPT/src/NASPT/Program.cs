@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using System.Management;
+using Microsoft.Win32;
 
 namespace NASPT
 {
@@ -42,15 +43,16 @@ namespace NASPT
 
             Version osVer = Environment.OSVersion.Version;
 
-            // Check server
-            if (Environment.OSVersion.VersionString.Contains("erver"))
+            // Check server: the version string names no edition, so the product name is read
+            // (missing, as under Mono, it is empty).
+            if (Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName", "")).Contains("erver"))
             {
                 MessageBox.Show("NASPT is designed for client operating systems and does not support server OSes.", "Unsupported Platform", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
             //check if new os
-            if (osVer.Major >= 6 && osVer.Minor >= 1)
+            if (osVer.Major > 6 || (osVer.Major == 6 && osVer.Minor >= 1))
             {
                 if (MessageBox.Show("NASPT has not been validated on this operating system.\n" + Environment.OSVersion.VersionString, "NASPT support notice", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                 {
