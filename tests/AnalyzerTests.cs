@@ -115,10 +115,29 @@ namespace Tests
         }
 
         [Fact]
-        public void TraceWithoutRecordsOpensEmpty()
+        public void TraceWithoutRecordsOpensEmptyAndOneThatCannotBeReadIsReported()
         {
+            // The header's fields follow each other with no space between them.
             using (ResultsForm form = Open("header.xml"))
+            {
                 Assert.Empty(GridCommands(form));
+                Assert.Contains("Device Manufacturer: Acme\nModel Name: Box 2", Forms.Field<RichTextBox>(form, "statsRichTextBox").Text);
+            }
+
+            bool reported = false;
+            using (Forms.Answer(dialog =>
+            {
+                if (dialog.Text != "Trace Error")
+                    return;
+                reported = true;
+                dialog.DialogResult = DialogResult.OK;
+            }))
+            {
+                ResultsForm form = new ResultsForm(TraceTests.DataFile("missing.xml"));
+                form.Show();
+                Forms.WaitFor(() => form.IsDisposed);
+            }
+            Assert.True(reported);
         }
 
         [Fact]

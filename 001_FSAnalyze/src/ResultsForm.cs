@@ -55,8 +55,8 @@ namespace FS_Analyze
             WaitBox wb = new WaitBox();
             wb.Show();
             // The wait box has no message loop on its thread, so it repaints itself and handles its
-            // messages (Mono shows nothing without them) every 100 ms until done is set at the end
-            // of backgroundWorkerParser_RunWorkerCompleted.
+            // messages (Mono shows nothing without them) every 100 ms until done is set in
+            // backgroundWorkerParser_RunWorkerCompleted.
             while (!done.WaitOne(100, false))
             {
                 wb.Refresh();
@@ -343,58 +343,63 @@ namespace FS_Analyze
                 }
             }
 
-            C1.Win.C1Chart.ChartDataSeries cds = sizeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
-            cds.X.Clear();
-            cds.Y.CopyDataIn(readsizearr);
-            cds.Y.Length = n_reads;
-
-            cds = sizeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[1];
-            cds.X.Clear();
-            cds.Y.CopyDataIn(writesizearr);
-            cds.Y.Length = n_writes;
-
-            cds = svcTimeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
-            cds.X.Clear();
-            cds.Y.CopyDataIn(readsvctimearr);
-            cds.Y.Length = n_reads;
-
-            cds = svcTimeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[1];
-            cds.X.Clear();
-            cds.Y.CopyDataIn(writesvctimearr);
-            cds.Y.Length = n_writes;
-
-            /* Size of histogram intervals */
-            double hist_interval = 32;
-            /* Number of histogram intervals */
-            int hist_count = 1024;
-            int power;
-
-            // power becomes the smallest power of two that is at least maxlen, with a floor of 2
-            // when maxlen is 0 because no reads or writes were seen. The interval width and count
-            // are then fitted to it, e.g. maxlen 50000 gives power 65536.
-            for (power = 2; power < maxlen; power *= 2) ;
-            // The default range is 32 * 1024 = 32768 bytes. A larger power doubles the width until
-            // the range covers it and then adds one interval, e.g. power 65536 gives 1025
-            // intervals of 64 bytes.
-            if (hist_interval * hist_count < power)
+            // The charts belong to the UI thread, which also changes them when a checkbox is
+            // toggled, so they are filled there.
+            Invoke((MethodInvoker)delegate
             {
-                for (; hist_interval * hist_count < power; hist_interval *= 2) ;
-                hist_count++;
-            }
-            else
-            {
-                // A smaller power halves the count while half the range still exceeds power, so
-                // the range ends between power and 2 * power. For example, power 4096 gives 256
-                // intervals of 32 bytes, or 8192 bytes.
-                while (hist_interval * hist_count / 2 > power)
+                C1.Win.C1Chart.ChartDataSeries cds = sizeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
+                cds.X.Clear();
+                cds.Y.CopyDataIn(readsizearr);
+                cds.Y.Length = n_reads;
+
+                cds = sizeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[1];
+                cds.X.Clear();
+                cds.Y.CopyDataIn(writesizearr);
+                cds.Y.Length = n_writes;
+
+                cds = svcTimeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[0];
+                cds.X.Clear();
+                cds.Y.CopyDataIn(readsvctimearr);
+                cds.Y.Length = n_reads;
+
+                cds = svcTimeHistogramViewer.Chart.ChartGroups[0].ChartData.SeriesList[1];
+                cds.X.Clear();
+                cds.Y.CopyDataIn(writesvctimearr);
+                cds.Y.Length = n_writes;
+
+                /* Size of histogram intervals */
+                double hist_interval = 32;
+                /* Number of histogram intervals */
+                int hist_count = 1024;
+                int power;
+
+                // power becomes the smallest power of two that is at least maxlen, with a floor of 2
+                // when maxlen is 0 because no reads or writes were seen. The interval width and count
+                // are then fitted to it, e.g. maxlen 50000 gives power 65536.
+                for (power = 2; power < maxlen; power *= 2) ;
+                // The default range is 32 * 1024 = 32768 bytes. A larger power doubles the width until
+                // the range covers it and then adds one interval, e.g. power 65536 gives 1025
+                // intervals of 64 bytes.
+                if (hist_interval * hist_count < power)
                 {
-                    hist_count /= 2;
+                    for (; hist_interval * hist_count < power; hist_interval *= 2) ;
+                    hist_count++;
                 }
-            }
+                else
+                {
+                    // A smaller power halves the count while half the range still exceeds power, so
+                    // the range ends between power and 2 * power. For example, power 4096 gives 256
+                    // intervals of 32 bytes, or 8192 bytes.
+                    while (hist_interval * hist_count / 2 > power)
+                    {
+                        hist_count /= 2;
+                    }
+                }
 
-            HistogramChartInit(sizeHistogramViewer, hist_interval, hist_count);
-            // Service times get 100 intervals of 1 starting at 0, covering 0 to 100 ms.
-            HistogramChartInit(svcTimeHistogramViewer, 1, 100);
+                HistogramChartInit(sizeHistogramViewer, hist_interval, hist_count);
+                // Service times get 100 intervals of 1 starting at 0, covering 0 to 100 ms.
+                HistogramChartInit(svcTimeHistogramViewer, 1, 100);
+            });
         }
 
         private void backgroundWorkerStatistics_DoWork(object sender, DoWorkEventArgs e)
@@ -466,15 +471,16 @@ namespace FS_Analyze
                                                                 stats.runTime / 1000, stats.Throughput);
 
             s[numStatStrings++] = "\nAverage Transfer Sizes (Bytes)";
-            // The per-type lines are written only when that type occurred, which avoids dividing
-            // by a zero count.
+            // Each line is written only when its transactions occurred, which avoids dividing by a
+            // zero count.
             if (stats.NumReads > 0)
                 s[numStatStrings++] = string.Format(" Reads:  {0:f0}",
                                                                     stats.BytesRead / stats.NumReads);
             if (stats.NumWrites > 0)
                 s[numStatStrings++] = string.Format(" Writes:  {0:f0}",
                                                                     stats.BytesWritten / stats.NumWrites);
-            s[numStatStrings++] = string.Format(" Overall: {0:f0}",
+            if (stats.NumReads + stats.NumWrites > 0)
+                s[numStatStrings++] = string.Format(" Overall: {0:f0}",
                                                                 stats.BytesTotal / (stats.NumReads + stats.NumWrites));
             s[numStatStrings++] = "\nAverage Service Times (µs)";
             if (stats.NumReads > 0)
@@ -525,7 +531,7 @@ namespace FS_Analyze
             decimal avgsequentiality = totalAccesses > 0 ? (decimal)(totalSeqAccesses / totalAccesses) : 0;
 
             s[numStatStrings++] = string.Format("Percentage of sequential accesses: {0:P}\n", avgsequentiality);
-            statsRichTextBox.Text = string.Join("\n", s);
+            Invoke((MethodInvoker)delegate { statsRichTextBox.Text = string.Join("\n", s); });
 
         }
 
@@ -539,6 +545,14 @@ namespace FS_Analyze
 
         private void backgroundWorkerParser_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A trace that could not be read is reported, and the window closes.
+            if (e.Error != null)
+            {
+                done.Set();
+                MessageBox.Show(e.Error.Message, "Trace Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Close();
+                return;
+            }
             traceDataSetBindingSource.DataSource = trace;
             traceDBGrid.Rebind(true);
             PerFileDBGrid.Rebind(true);

@@ -21,8 +21,12 @@ namespace XML_Parser
 		{
 			reader = XmlReader.Create(filename, readerSettings);
 			this.filename = filename;
-			Parse(data, names, ref userSettings);
-			reader.Close();
+			try {
+				Parse(data, names, ref userSettings);
+			}
+			finally {
+				reader.Close();
+			}
 		}
 		
 		private void Parse (TraceDataSet data, NameList names, ref UserSettings settings)
@@ -44,7 +48,8 @@ namespace XML_Parser
 			while (!reader.EOF && !reader.IsStartElement("RECORD")) {
 				if (reader.IsStartElement("HEADER")) {
 					// This loop reads nodes until the HEADER end tag and copies each known child's
-					// text into the settings.
+					// text into the settings. ReadElementString already moves past the child, so only
+					// other nodes are stepped over.
 					while (reader.NodeType != XmlNodeType.EndElement
 				       || reader.Name != "HEADER") {
 						switch (reader.Name) {
@@ -78,8 +83,10 @@ namespace XML_Parser
 							case "DELAY":
 								settings.delay = reader.ReadElementString();
 								break;
+							default:
+								reader.Read();
+								break;
 						}
-						reader.Read();			
 					}
 				}
 				else {
@@ -87,7 +94,9 @@ namespace XML_Parser
 					reader.Read();
 				}
 			}
-			while (reader.Read()) {
+			// Each field's ReadEndElement already moves to the next node, so only other nodes are
+			// stepped over.
+			while (!reader.EOF) {
 			
 			if (reader.NodeType == XmlNodeType.Element) {
 			  switch (reader.Name) {
@@ -143,6 +152,9 @@ namespace XML_Parser
 						names.Add(row.Filename);
 					}
 					reader.ReadEndElement();
+					break;
+				default:
+					reader.Read();
 					break;
 			  }
 			}
@@ -230,6 +242,7 @@ namespace XML_Parser
 			    // Re-initialize row values to nulls for next row
 			    row = (TraceDataSet.traceRow)data.trace.NewRow();
 			  } // end if
+			  reader.Read();
 			} // end else
 			}
 
