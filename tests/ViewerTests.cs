@@ -42,6 +42,8 @@ namespace Tests
             AddRow(data, "IRP_MJ_WRITE", 1200000, 1200000, 1000);
             ThroughputViewer viewer = new ThroughputViewer();
             viewer.DataSource = data.trace;
+            // A change while the chart is being computed is computed after it.
+            viewer.Interval = 500000;
             ChartDataSeriesCollection series = viewer.Chart.ChartGroups[0].ChartData.SeriesList;
             BackgroundWorker worker = Forms.Field<BackgroundWorker>(viewer, "backgroundWorker");
             Forms.WaitFor(() => series[2].PointData.Length > 0 && !worker.IsBusy);
@@ -86,16 +88,27 @@ namespace Tests
         {
             PortionOfWholeHistogramViewer viewer = new PortionOfWholeHistogramViewer();
             viewer.Chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataIn(
-                new PointF[] { new PointF(4, 0.25f), new PointF(16, 0.5f) });
+                new PointF[] { new PointF(4, -0.25f), new PointF(16, 0.5f) });
             ChartProperties dialog = new ChartProperties(viewer.Chart);
             NumericUpDown max = Forms.Field<NumericUpDown>(dialog, "yAxisMaxNumericUpDown");
+            NumericUpDown min = Forms.Field<NumericUpDown>(dialog, "yAxisMinNumericUpDown");
             Assert.Equal(50m, max.Value);
+            Assert.Equal(-25m, min.Value);
 
-            Forms.Field<CheckBox>(dialog, "autoYAxisCheckBox").Checked = false;
+            CheckBox auto = Forms.Field<CheckBox>(dialog, "autoYAxisCheckBox");
+            auto.Checked = false;
             max.Value = 25;
             Forms.Call(dialog, "applyButton_Click");
             Assert.False(viewer.Chart.ChartArea.AxisY.AutoMax);
             Assert.Equal(0.25, viewer.Chart.ChartArea.AxisY.Max);
+
+            // Edits left unapplied, with the minimum above the chart's maximum, give way to the
+            // chart's axis when the box is ticked.
+            max.Value = 60;
+            min.Value = 40;
+            auto.Checked = true;
+            Assert.Equal(25m, max.Value);
+            Assert.Equal(-25m, min.Value);
         }
 
         [Fact]
@@ -127,6 +140,38 @@ namespace Tests
                             return true;
                     return false;
                 });
+
+                // Ticked again, the axis follows the data at both ends.
+                Forms.Field<CheckBox>(dialog, "autoXAxisCheckBox").Checked = true;
+                Forms.Call(dialog, "applyButton_Click");
+                Assert.Equal(0, viewer.Chart.ChartArea.AxisX.Min);
+                Assert.Equal(256, viewer.Chart.ChartArea.AxisX.Max);
+            }
+        }
+
+        [Fact]
+        public void AccessPictureShowsTheScannedTraceAfterChangesDuringTheScan()
+        {
+            // Each read lies in the later half of the time and the whole offset range, outside
+            // the 10 by 10 view that the picture shows before its first scan.
+            TraceDataSet data = new TraceDataSet();
+            for (int i = 0; i < 20000; i++)
+                AddRow(data, "IRP_MJ_READ", 500, 1000, 100);
+            using (Form form = new Form())
+            {
+                AccessPatternViewer viewer = new AccessPatternViewer();
+                viewer.Dock = DockStyle.Fill;
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.DataSource = data;
+                viewer.Colors = new[] { Color.Red };
+                Forms.Field<PictureBox>(viewer, "pictureBox").Refresh();
+
+                BackgroundWorker worker = Forms.Field<BackgroundWorker>(viewer, "backgroundWorker");
+                Forms.WaitFor(() => !worker.IsBusy && Forms.Field<long>(viewer, "t1") == 1000);
+                Bitmap image = Forms.Field<Bitmap>(viewer, "x");
+                Assert.Equal(Color.Red.ToArgb(), image.GetPixel(image.Width * 3 / 4, image.Height / 2).ToArgb());
+                Assert.Equal(0, image.GetPixel(image.Width / 4, image.Height / 2).ToArgb());
             }
         }
     }

@@ -144,6 +144,7 @@ namespace ViewerControls
       // backgroundWorker
       // 
       this.backgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker_DoWork);
+      this.backgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker_RunWorkerCompleted);
       // 
       // AccessPatternViewer
       // 
@@ -320,7 +321,7 @@ namespace ViewerControls
       else
       {
         height = 1;
-        y = 1;
+        y = 0;
       }
       if (t0 < t1)
       {
@@ -377,8 +378,8 @@ namespace ViewerControls
       g.ScaleTransform(size.Width, size.Height);
       // This brush is used only for USER_MARK bars.
       Brush readBrush = new SolidBrush(Color.FromArgb(255, 255, 255, 0));
-      // This is replaced for every non-marker row before it is used.
-      Brush writeBrush = new SolidBrush(MyColors[colorIndex]);
+      // This is set for every non-marker row before it is used.
+      Brush writeBrush = null;
 
       g.CompositingMode = CompositingMode.SourceOver;
       long imagesDrawn = 0;
@@ -441,6 +442,8 @@ namespace ViewerControls
             break;
         }
       }
+      readBrush.Dispose();
+      g.Dispose();
     }
     #endregion
 
@@ -735,6 +738,7 @@ namespace ViewerControls
         PointF end = new PointF((float)(this.yAxisPanel.Size.Width - 8), y);
         e.Graphics.DrawLine(Pens.Black, start, end);
       }
+      font.Dispose();
     }
 
     /// <summary>
@@ -882,7 +886,7 @@ namespace ViewerControls
         PointF end = new PointF(x, 12);
         e.Graphics.DrawLine(Pens.Black, start, end);
       }
-
+      font.Dispose();
     }
 
     /// <summary>
@@ -913,12 +917,15 @@ namespace ViewerControls
     /// </summary>
     protected void OnDataSourceChanged()
     {
+      foreach (Brush brush in this.fileToColorMap.Values)
+        brush.Dispose();
       this.fileToColorMap.Clear();
       // Passing true also invalidates the axis panels.
       this.Invalidate(true);
       if (this.x != null)
       {
         // Clearing the cache makes the next paint rebuild the image from the new data.
+        this.x.Dispose();
         this.x = null;
       }
       if (this.dataSource == null)
@@ -929,10 +936,15 @@ namespace ViewerControls
       lMax = 0;
       tMin = 0;
       tMax = 0;
-      // BackgroundWorker throws if it is started while a scan is still running. Setting DataSource
-      // or Colors again must wait for the previous scan to finish.
-      this.backgroundWorker.RunWorkerAsync();
+      // BackgroundWorker throws if it is started while a scan is still running, so setting
+      // DataSource or Colors again meanwhile scans again once that scan completes.
+      if (this.backgroundWorker.IsBusy)
+        rescan = true;
+      else
+        this.backgroundWorker.RunWorkerAsync();
     }
+
+    private bool rescan;
 
     /// <summary>
     /// Determine the bounds of the trace on a background thread
@@ -941,14 +953,35 @@ namespace ViewerControls
     /// <param name="e"></param>
     private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
     {
-      // This runs on the worker thread and writes the bound and view fields that the paint
-      // handlers read. lMin is never changed here, so offsets always start at 0.
+      // This runs on the worker thread, so it finds the bounds in its own variables and leaves the
+      // fields that the paint handlers read to backgroundWorker_RunWorkerCompleted. lMin is never
+      // changed here, so offsets always start at 0.
+      long lMax = this.lMax, tMax = this.tMax, tMin = this.tMin;
       foreach (TraceDataSet.traceRow point in this.dataSource.trace)
       {
         lMax = Math.Max(lMax, (long)(point.Offset + point.Length));
         tMax = Math.Max(tMax, (long)point.Finish_Time);
         tMin = Math.Min(tMin, (long)point.Start_Time);
       }
+      e.Result = new long[] { lMax, tMax, tMin };
+    }
+
+    /// <summary>
+    /// Shows the whole trace once its bounds are found, on the UI thread. A scan overtaken by a
+    /// change is dropped and run again.
+    /// </summary>
+    private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+    {
+      if (rescan)
+      {
+        rescan = false;
+        this.backgroundWorker.RunWorkerAsync();
+        return;
+      }
+      long[] bounds = (long[])e.Result;
+      lMax = bounds[0];
+      tMax = bounds[1];
+      tMin = bounds[2];
 
       t0 = tMin;
       t1 = tMax;
@@ -958,6 +991,9 @@ namespace ViewerControls
       this.up = new Point(0);
       this.down = new Point(0);
 
+      // An image painted during the scan shows the old view.
+      createImage(this.pictureBox.Size, t0, t1, l0, l1);
+      this.Invalidate(true);
     }
 
     #endregion Event Handlers

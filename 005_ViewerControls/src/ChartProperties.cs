@@ -124,9 +124,8 @@ namespace ViewerControls
 			// Apply Settings to Y-Axis
 			if (autoYAxisCheckBox.Checked)
 			{
-				// Only AutoMax is switched back on. AutoMin keeps whatever the unchecked branch
-				// last set.
 				chart.ChartArea.AxisY.AutoMax = true;
+				chart.ChartArea.AxisY.AutoMin = true;
 			}
 			else
 			{
@@ -142,6 +141,7 @@ namespace ViewerControls
 			if (autoXAxisCheckBox.Checked)
 			{
 				chart.ChartArea.AxisX.AutoMax = true;
+				chart.ChartArea.AxisX.AutoMin = true;
 			}
 			else
 			{
@@ -160,9 +160,7 @@ namespace ViewerControls
 			if (autoYAxisCheckBox.Checked)
 			{
 				yAxisMaxNumericUpDown.Enabled = false;
-				// With auto Y on, only the maximum box is locked and the minimum box stays
-				// editable, unlike on the X axis.
-				yAxisMinNumericUpDown.Enabled = true;
+				yAxisMinNumericUpDown.Enabled = false;
 			}
 			else
 			{
@@ -171,9 +169,10 @@ namespace ViewerControls
 			}
 		
 			// The boxes reload from the chart's current axes, so edits that were not applied are
-			// dropped on each toggle.
+			// dropped on each toggle. The maximum box's floor comes from the chart first, as the
+			// minimum box may hold an unapplied value above the chart's maximum.
+			this.yAxisMaxNumericUpDown.Minimum = (decimal)chart.ChartArea.AxisY.Min * percent + 1;
 			this.yAxisMaxNumericUpDown.Value = (decimal)chart.ChartArea.AxisY.Max * percent;
-			this.yAxisMaxNumericUpDown.Minimum = this.yAxisMinNumericUpDown.Value + 1;
 			this.yAxisMinNumericUpDown.Value = (decimal)chart.ChartArea.AxisY.Min * percent;
 			this.yAxisMinNumericUpDown.Maximum = this.yAxisMaxNumericUpDown.Value - 1;
 		}
@@ -193,8 +192,8 @@ namespace ViewerControls
 				xAxisMinNumericUpDown.Enabled = true;
 			}
 			
+			this.xAxisMaxNumericUpDown.Minimum = (decimal)chart.ChartArea.AxisX.Min + 1;
 			this.xAxisMaxNumericUpDown.Value = (decimal)chart.ChartArea.AxisX.Max;
-			this.xAxisMaxNumericUpDown.Minimum = this.xAxisMinNumericUpDown.Value + 1;
 			this.xAxisMinNumericUpDown.Value = (decimal)chart.ChartArea.AxisX.Min;
 			this.xAxisMinNumericUpDown.Maximum = this.xAxisMaxNumericUpDown.Value - 1;
 		}
@@ -285,6 +284,7 @@ namespace ViewerControls
 			this.yAxisMinNumericUpDown.Enabled = false;
 			this.yAxisMinNumericUpDown.Location = new System.Drawing.Point(101, 70);
 			this.yAxisMinNumericUpDown.Maximum = new decimal(new int[] { 100000000, 0, 0, 0 });
+			this.yAxisMinNumericUpDown.Minimum = new decimal(new int[] { 100000000, 0, 0, -2147483648 });
 			this.yAxisMinNumericUpDown.Name = "yAxisMinNumericUpDown";
 			this.yAxisMinNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.yAxisMinNumericUpDown.TabIndex = 3;
@@ -313,6 +313,7 @@ namespace ViewerControls
 			this.yAxisMaxNumericUpDown.Enabled = false;
 			this.yAxisMaxNumericUpDown.Location = new System.Drawing.Point(101, 43);
 			this.yAxisMaxNumericUpDown.Maximum = new decimal(new int[] { 100000000, 0, 0, 0 });
+			this.yAxisMaxNumericUpDown.Minimum = new decimal(new int[] { 100000000, 0, 0, -2147483648 });
 			this.yAxisMaxNumericUpDown.Name = "yAxisMaxNumericUpDown";
 			this.yAxisMaxNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.yAxisMaxNumericUpDown.TabIndex = 1;
@@ -350,6 +351,7 @@ namespace ViewerControls
 			this.xAxisMinNumericUpDown.Enabled = false;
 			this.xAxisMinNumericUpDown.Location = new System.Drawing.Point(101, 69);
 			this.xAxisMinNumericUpDown.Maximum = new decimal(new int[] { 100000000, 0, 0, 0 });
+			this.xAxisMinNumericUpDown.Minimum = new decimal(new int[] { 100000000, 0, 0, -2147483648 });
 			this.xAxisMinNumericUpDown.Name = "xAxisMinNumericUpDown";
 			this.xAxisMinNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.xAxisMinNumericUpDown.TabIndex = 3;
@@ -378,6 +380,7 @@ namespace ViewerControls
 			this.xAxisMaxNumericUpDown.Enabled = false;
 			this.xAxisMaxNumericUpDown.Location = new System.Drawing.Point(101, 44);
 			this.xAxisMaxNumericUpDown.Maximum = new decimal(new int[] { 100000000, 0, 0, 0 });
+			this.xAxisMaxNumericUpDown.Minimum = new decimal(new int[] { 100000000, 0, 0, -2147483648 });
 			this.xAxisMaxNumericUpDown.Name = "xAxisMaxNumericUpDown";
 			this.xAxisMaxNumericUpDown.Size = new System.Drawing.Size(90, 20);
 			this.xAxisMaxNumericUpDown.TabIndex = 1;

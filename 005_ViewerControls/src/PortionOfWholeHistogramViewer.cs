@@ -123,8 +123,8 @@ namespace ViewerControls
 
             // When both series are empty, the chosen file is still created and holds only a
             // message line.
-            if (data == null && data2 == null ||
-                data.Length == 0 && data2.Length == 0)
+            if ((data == null || data.Length == 0) &&
+                (data2 == null || data2.Length == 0))
             {
                 textOut.WriteLine("No data to export.");
                 textOut.Close();

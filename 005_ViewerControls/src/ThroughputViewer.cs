@@ -166,6 +166,7 @@ namespace ViewerControls
             // backgroundWorker
             // 
             this.backgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker_DoWork);
+            this.backgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker_RunWorkerCompleted);
             // 
             // ThroughputViewer
             // 
@@ -243,9 +244,36 @@ namespace ViewerControls
 			this.Chart.ChartGroups[0].ChartData.SeriesList[1].PointData.Clear();
             this.Chart.ChartGroups[0].ChartData.SeriesList[2].PointData.Clear();
 
-			// The worker must be idle here, because RunWorkerAsync throws
-			// InvalidOperationException while a previous run is still busy.
-			this.backgroundWorker.RunWorkerAsync();
+			// RunWorkerAsync throws while a previous run is still busy, so a change made meanwhile
+			// is computed once that run completes. With no data source the chart stays empty.
+			if (this.backgroundWorker.IsBusy)
+				recompute = true;
+			else if (trace != null)
+				this.backgroundWorker.RunWorkerAsync();
+		}
+
+		private bool recompute;
+		/// <summary>
+		/// Runs on the UI thread, which owns the chart. A run overtaken by a change is dropped and
+		/// computed again.
+		/// </summary>
+		private void backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+		{
+			if (recompute)
+			{
+				recompute = false;
+				ThroughputViewer_DataSourceChanged(this, null);
+				return;
+			}
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message, "Throughput Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+			PointF[][] series = (PointF[][])e.Result;
+			this.Chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataIn(series[0]);
+			this.Chart.ChartGroups[0].ChartData.SeriesList[1].PointData.CopyDataIn(series[1]);
+			this.Chart.ChartGroups[0].ChartData.SeriesList[2].PointData.CopyDataIn(series[2]);
 		}
 
 		#region Right-click menu handlers
@@ -306,8 +334,8 @@ namespace ViewerControls
             dataSeries[1] = this.Chart.ChartGroups[0].ChartData.SeriesList[1];
             dataSeries[2] = this.Chart.ChartGroups[0].ChartData.SeriesList[2];
             
-			if (dataSeries[0].PointData == null && dataSeries[1].PointData == null ||
-				dataSeries[0].PointData.Length == 0 && dataSeries[1].PointData.Length == 0)
+			if ((dataSeries[0].PointData == null || dataSeries[0].PointData.Length == 0) &&
+				(dataSeries[1].PointData == null || dataSeries[1].PointData.Length == 0))
 			{
 				textOut.WriteLine("No data to export.");
 				textOut.Close();
@@ -546,10 +574,8 @@ namespace ViewerControls
 				}
 			}
             
-			// Show the chart
-			this.Chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataIn(reads);
-			this.Chart.ChartGroups[0].ChartData.SeriesList[1].PointData.CopyDataIn(writes);
-			this.Chart.ChartGroups[0].ChartData.SeriesList[2].PointData.CopyDataIn(combined);
+			// backgroundWorker_RunWorkerCompleted shows them in the chart.
+			e.Result = new PointF[][] { reads, writes, combined };
 		}
 	}
 }
