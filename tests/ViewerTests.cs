@@ -169,7 +169,7 @@ namespace Tests
 
                 BackgroundWorker worker = Forms.Field<BackgroundWorker>(viewer, "backgroundWorker");
                 Forms.WaitFor(() => !worker.IsBusy && Forms.Field<long>(viewer, "t1") == 1000);
-                Bitmap image = Forms.Field<Bitmap>(viewer, "x");
+                Bitmap image = Forms.Field<Bitmap>(viewer, "image");
                 Assert.Equal(Color.Red.ToArgb(), image.GetPixel(image.Width * 3 / 4, image.Height / 2).ToArgb());
                 Assert.Equal(0, image.GetPixel(image.Width / 4, image.Height / 2).ToArgb());
             }

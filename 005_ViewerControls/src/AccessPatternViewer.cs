@@ -25,7 +25,7 @@ namespace ViewerControls
     /// <summary>
     /// This is the cached rendering of the current view, drawn on every paint.
     /// </summary>
-    protected System.Drawing.Bitmap x = null;
+    protected System.Drawing.Bitmap image = null;
     protected System.Collections.ArrayList filter = null;
     /// <summary>
     /// l0..l1 and t0..t1 are the current view. lMin..lMax and tMin..tMax are the full extent of the
@@ -363,15 +363,15 @@ namespace ViewerControls
       Rectangle rect = new Rectangle(new Point(0, 0), size);
 
       // if this is a recreate of the image, get rid of the old one
-      if (x != null)
+      if (image != null)
       {
-        x.Dispose();
+        image.Dispose();
       }
       if (size.Width < 1 || size.Height < 1)
       { return; }
-      x = new Bitmap(size.Width, size.Height);
+      image = new Bitmap(size.Width, size.Height);
 
-      Graphics g = Graphics.FromImage(x);
+      Graphics g = Graphics.FromImage(image);
       // The transform maps the unit square onto the whole bitmap, so every coordinate drawn below
       // is a fraction of the image from 0 to 1 rather than a pixel. This is why opRect and the
       // marker code work in fractions. (Mono's GDI+ ignores the mapping of a BeginContainer.)
@@ -512,7 +512,7 @@ namespace ViewerControls
               zoomStack.Push(r);
             }
 
-            e.Graphics.DrawImage(x, 0, 0);
+            e.Graphics.DrawImage(image, 0, 0);
             this.zoom = Zoom.nozoom;
             break;
           }
@@ -524,18 +524,18 @@ namespace ViewerControls
             l0 = lMin;
             l1 = lMax;
             createImage(this.pictureBox.Size, t0, t1, l0, l1);
-            e.Graphics.DrawImage(x, 0, 0);
+            e.Graphics.DrawImage(image, 0, 0);
             this.zoom = Zoom.nozoom;
             break;
           }
         case Zoom.zoomselect:
           {
             // After a data source change the cached image is null and is rebuilt here on demand.
-            if (x == null)
+            if (image == null)
             { createImage(pictureBox.Size, t0, t1, l0, l1); }
             // While dragging, the cached image is reused and only the selection box is drawn over
             // it.
-            e.Graphics.DrawImage(x, 0, 0);
+            e.Graphics.DrawImage(image, 0, 0);
             int selectX = Math.Min(down.X, up.X);
             int selectY = Math.Min(down.Y, up.Y);
             int selectWidth = Math.Abs(down.X - up.X);
@@ -549,7 +549,7 @@ namespace ViewerControls
             {
 
               // peek because the last item in the stack is the one that we were just at
-              Rect r = (Rect)zoomStack.Pop();
+              zoomStack.Pop();
 
               Rect r2 = (Rect)zoomStack.Peek();
 
@@ -558,7 +558,7 @@ namespace ViewerControls
               this.l0 = r2.l0;
               this.l1 = r2.l1;
               createImage(this.pictureBox.Size, t0, t1, l0, l1);
-              e.Graphics.DrawImage(x, 0, 0);
+              e.Graphics.DrawImage(image, 0, 0);
             }
             else if (zoomStack.Count > 0)
             {
@@ -568,16 +568,16 @@ namespace ViewerControls
               l0 = lMin;
               l1 = lMax;
               createImage(this.pictureBox.Size, t0, t1, l0, l1);
-              e.Graphics.DrawImage(x, 0, 0);
+              e.Graphics.DrawImage(image, 0, 0);
             }
             this.zoom = Zoom.nozoom;
             break;
           }
         default:
           {
-            if (x == null)
+            if (image == null)
             { createImage(pictureBox.Size, t0, t1, l0, l1); }
-            e.Graphics.DrawImage(x, 0, 0);
+            e.Graphics.DrawImage(image, 0, 0);
             this.zoom = Zoom.nozoom;
             break;
           }
@@ -730,8 +730,8 @@ namespace ViewerControls
       }
 
 
-      long startX = minorIncrementL * (l1 / minorIncrementL);
-      for (long i = startX; i > l0; i -= minorIncrementL)
+      long startMinorYL = minorIncrementL * (l1 / minorIncrementL);
+      for (long i = startMinorYL; i > l0; i -= minorIncrementL)
       {
         float y = (float)((1 - ((float)(i - l0) / ldif)) * this.yAxisPanel.Size.Height);
         PointF start = new PointF((float)this.yAxisPanel.Size.Width, y);
@@ -852,8 +852,8 @@ namespace ViewerControls
 
         // Five minor ticks per major step. They start after t0, so none is drawn at the left edge.
         long minorIncrement = Math.Max(majorIncrement / 5, 1);
-        long startL = minorIncrement * ((t0 - tMin) / minorIncrement + 1);
-        for (long i = startL; i <= t1 - tMin; i += minorIncrement)
+        long startMinorX = minorIncrement * ((t0 - tMin) / minorIncrement + 1);
+        for (long i = startMinorX; i <= t1 - tMin; i += minorIncrement)
         {
           x = (float)(((double)(i - (t0 - tMin)) / (double)tdif) * this.xAxisPanel.Size.Width);
           PointF start = new PointF(x, 0);
@@ -922,11 +922,11 @@ namespace ViewerControls
       this.fileToColorMap.Clear();
       // Passing true also invalidates the axis panels.
       this.Invalidate(true);
-      if (this.x != null)
+      if (this.image != null)
       {
         // Clearing the cache makes the next paint rebuild the image from the new data.
-        this.x.Dispose();
-        this.x = null;
+        this.image.Dispose();
+        this.image = null;
       }
       if (this.dataSource == null)
       { return; }
@@ -1036,15 +1036,15 @@ namespace ViewerControls
       string time = "";
       try
       {
-        long microSeconds = microseconds / 1000000;
-        long subEvents = microseconds - (microSeconds * 1000000);
+        long seconds = microseconds / 1000000;
+        long fraction = microseconds - (seconds * 1000000);
 
-        long minutes = microSeconds / 60;
+        long minutes = seconds / 60;
         long hours = minutes / 60;
-        microSeconds = (microSeconds % 60);
+        seconds = (seconds % 60);
         minutes = (minutes % 60);
 
-        time = microSeconds.ToString("00") + "." + subEvents.ToString("000000");
+        time = seconds.ToString("00") + "." + fraction.ToString("000000");
         if (minutes > 0 || hours > 0)
         {
           time = minutes.ToString("00") + ":" + time;
@@ -1055,9 +1055,8 @@ namespace ViewerControls
           time = hours + ":" + time;
         }
       }
-      catch (Exception e)
+      catch (Exception)
       {
-        string message = e.Message;
       }
 
       return time;
