@@ -255,7 +255,6 @@ namespace ViewerControls
 			h[0] = chart.ChartGroups[0].ChartData.SeriesList[0].Histogram;
 			h[1] = chart.ChartGroups[0].ChartData.SeriesList[1].Histogram;
 
-			ChartArea ca = chart.ChartArea;
 			ChartDataSeriesCollection d = chart.ChartGroups[0].ChartData.SeriesList;
 
 			// Cannot export empty data

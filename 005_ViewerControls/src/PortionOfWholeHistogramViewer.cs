@@ -72,25 +72,25 @@ namespace ViewerControls
             ImageFormat itemFormat = ImageFormat.Bmp;
             // Only the extension is tested, lowercased so "chart.PNG" and "chart.png" pick the
             // same format.
-            string chartName = Path.GetExtension(saveFileDialog.FileName);
-            chartName = chartName.ToLower();
+            string ext = Path.GetExtension(saveFileDialog.FileName);
+            ext = ext.ToLower();
 
-            if (chartName.EndsWith("bmp"))
+            if (ext.EndsWith("bmp"))
             {
                 itemFormat = ImageFormat.Bmp;
                 chart.SaveImage(saveFileDialog.FileName, itemFormat);
             }
-            else if (chartName.EndsWith("emf"))
+            else if (ext.EndsWith("emf"))
             {
                 itemFormat = ImageFormat.Emf;
                 chart.SaveImage(saveFileDialog.FileName, itemFormat);
             }
-            else if (chartName.EndsWith("wmf"))
+            else if (ext.EndsWith("wmf"))
             {
                 itemFormat = ImageFormat.Wmf;
                 chart.SaveImage(saveFileDialog.FileName, itemFormat);
             }
-            else if (chartName.EndsWith("png"))
+            else if (ext.EndsWith("png"))
             {
                 itemFormat = ImageFormat.Png;
                 chart.SaveImage(saveFileDialog.FileName, itemFormat);
@@ -110,16 +110,10 @@ namespace ViewerControls
 
             StreamWriter textOut = new StreamWriter(this.saveFileDialog.FileName, false);
 
-            PointF[] data = new PointF[chart.ChartGroups[0].ChartData.SeriesList[0].PointData.Length];
-            PointF[] data2 = new PointF[chart.ChartGroups[0].ChartData.SeriesList[1].PointData.Length];
-
             // Series 0 is exported as READS and series 1 as WRITES, so the chart's PropBag must
             // define at least two series in group 0.
-            data = (PointF[])chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataOut(typeof(PointF));
-            data2 = (PointF[])chart.ChartGroups[0].ChartData.SeriesList[1].PointData.CopyDataOut(typeof(PointF));
-
-            ChartArea area = chart.ChartArea;
-            ChartDataSeriesCollection col = chart.ChartGroups[0].ChartData.SeriesList;
+            PointF[] data = (PointF[])chart.ChartGroups[0].ChartData.SeriesList[0].PointData.CopyDataOut(typeof(PointF));
+            PointF[] data2 = (PointF[])chart.ChartGroups[0].ChartData.SeriesList[1].PointData.CopyDataOut(typeof(PointF));
 
             // When both series are empty, the chosen file is still created and holds only a
             // message line.
@@ -137,9 +131,9 @@ namespace ViewerControls
                 // reads: header, blank line, then one "X,Y" row per point.
                 textOut.WriteLine("READS\n");
 
-                foreach (PointF temp in data)
+                foreach (PointF point in data)
                 {
-                    textOut.WriteLine("{0},{1}", temp.X.ToString(), temp.Y.ToString());
+                    textOut.WriteLine("{0},{1}", point.X.ToString(), point.Y.ToString());
                 }
             }
 
@@ -149,9 +143,9 @@ namespace ViewerControls
             {
                 textOut.WriteLine("WRITES\n");
 
-                foreach (PointF temp in data2)
+                foreach (PointF point in data2)
                 {
-                    textOut.WriteLine("{0},{1}", temp.X.ToString(), temp.Y.ToString());
+                    textOut.WriteLine("{0},{1}", point.X.ToString(), point.Y.ToString());
                 }
             }
 

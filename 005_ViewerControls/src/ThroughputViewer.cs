@@ -292,25 +292,25 @@ namespace ViewerControls
 		private void SaveFileDialog_OK(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			ImageFormat itemFormat = ImageFormat.Bmp;
-			string chartName = Path.GetExtension(saveFileDialog.FileName);
-			chartName = chartName.ToLower();
+			string ext = Path.GetExtension(saveFileDialog.FileName);
+			ext = ext.ToLower();
 			
-			if (chartName.EndsWith("bmp"))
+			if (ext.EndsWith("bmp"))
 			{
 				itemFormat = ImageFormat.Bmp;
 				chart.SaveImage(saveFileDialog.FileName, itemFormat);
 			}
-			else if (chartName.EndsWith("emf"))
+			else if (ext.EndsWith("emf"))
 			{
 				itemFormat = ImageFormat.Emf;
 				chart.SaveImage(saveFileDialog.FileName, itemFormat);
 			}
-			else if (chartName.EndsWith("wmf"))
+			else if (ext.EndsWith("wmf"))
 			{
 				itemFormat = ImageFormat.Wmf;
 				chart.SaveImage(saveFileDialog.FileName, itemFormat);
 			}
-			else if (chartName.EndsWith("png"))
+			else if (ext.EndsWith("png"))
 			{
 				itemFormat = ImageFormat.Png;
 				chart.SaveImage(saveFileDialog.FileName, itemFormat);
@@ -349,8 +349,7 @@ namespace ViewerControls
             {
                 if (dataSeries[i].PointData != null && dataSeries[i].PointData.Length != 0)
                 {
-                    PointF[] data_temp = new PointF[dataSeries[i].PointData.Length];
-                    data_temp = (PointF[])dataSeries[i].PointData.CopyDataOut();
+                    PointF[] data = (PointF[])dataSeries[i].PointData.CopyDataOut();
 
                     switch (i)
                     {
@@ -366,7 +365,7 @@ namespace ViewerControls
                     }
                     for (int j = 0; j < dataSeries[i].PointData.Length; j++)
                     {
-                        textOut.WriteLine("{0},{1}", data_temp[j].X, data_temp[j].Y);
+                        textOut.WriteLine("{0},{1}", data[j].X, data[j].Y);
                     }
                 }
             }
@@ -410,8 +409,8 @@ namespace ViewerControls
 		{
 			double startTime = 0;
             double endTime = this.interval;
-            double duration;
-            double secDuration;
+            double bytes;
+            double overlap;
             double requestDuration = 0;
 
             int startTimeCol, endTimeCol, commandCol, lengthCol;
@@ -457,29 +456,29 @@ namespace ViewerControls
                     // duration below.
                     if ((double)row.ItemArray[endTimeCol] == (double)row.ItemArray[startTimeCol])
                     {
-                        duration = (double)row.ItemArray[lengthCol];
+                        bytes = (double)row.ItemArray[lengthCol];
                     }
                     else
                     {
                         requestDuration = (double)row.ItemArray[endTimeCol] - (double)row.ItemArray[startTimeCol];
                         // Overlap of the request with this bucket: min(finish, bucket end) −
                         // max(start, bucket start).
-                        secDuration = ((double)row.ItemArray[endTimeCol] > endTime ? endTime : (double)row.ItemArray[endTimeCol]) -
+                        overlap = ((double)row.ItemArray[endTimeCol] > endTime ? endTime : (double)row.ItemArray[endTimeCol]) -
                             ((double)row.ItemArray[startTimeCol] > startTime ? (double)row.ItemArray[startTimeCol] : startTime);
 
                         // Length is split in proportion to the overlap. Length 4096 from 400,000
                         // to 600,000 with interval 500,000 gives 2048 to bucket 0 and 2048 to
                         // bucket 1.
-                        duration = (double)row.ItemArray[lengthCol] * (secDuration / requestDuration);
+                        bytes = (double)row.ItemArray[lengthCol] * (overlap / requestDuration);
                     }
 
                     // Every command other than IRP_MJ_READ is counted as a write.
                     if ((string)row.ItemArray[commandCol] == "IRP_MJ_READ")
                     {
                         if (sortedReads.ContainsKey(start_index))
-                            sortedReads[start_index] += duration;
+                            sortedReads[start_index] += bytes;
                         else
-                            sortedReads[start_index] = duration;
+                            sortedReads[start_index] = bytes;
 
 						// A zero at the next bucket makes the line fall back to zero after the
 						// request instead of joining straight to the next busy bucket. A later
@@ -490,9 +489,9 @@ namespace ViewerControls
                     else
                     {
                         if (sortedWrites.ContainsKey(start_index))
-                            sortedWrites[start_index] += duration;
+                            sortedWrites[start_index] += bytes;
                         else
-                            sortedWrites[start_index] = duration;
+                            sortedWrites[start_index] = bytes;
 
 						if (!sortedWrites.ContainsKey(start_index + 1))
 							sortedWrites[start_index + 1] = 0;
