@@ -522,16 +522,14 @@ namespace ViewerControls {
 
             //Writes the read and write chart data to the stats boxes 
             C1.Win.C1Chart.ChartDataSeries chartDataSeries;
-            double outlierCount, readSamples;
+            double outlierCount, samples;
 
             for (int i = 0; i < 2; i++) {
                 chartDataSeries = chart.ChartGroups[0].ChartData.SeriesList[i];
-                // readSamples holds the count of whichever series is current, the write series
-                // included.
-                readSamples = chartDataSeries.Length;
+                samples = chartDataSeries.Length;
 
                 //Count all outliers in the histogram
-                if (readSamples > 0) {
+                if (samples > 0) {
                     // Outliers are the samples falling above or below the histogram intervals. The
                     // histogram is only queried when the series has samples.
                     outlierCount = chartDataSeries.Histogram.AboveIntervalCount + chartDataSeries.Histogram.BelowIntervalCount;
@@ -542,13 +540,13 @@ namespace ViewerControls {
 
                 if (i == 0) {
                     readOutlierTextBox.Text = outlierCount.ToString();
-                    readSamplesTextBox.Text = readSamples.ToString();
+                    readSamplesTextBox.Text = samples.ToString();
                     readMeanTextBox.Text = chartDataSeries.Y.Statistics.Mean.ToString("f2");
                     readStdDevTextBox.Text = chartDataSeries.Y.Statistics.StdDev.ToString("f2");
                 }
                 else {
                     writeOutliersTextBox.Text = outlierCount.ToString();
-                    writeSamplesTextBox.Text = readSamples.ToString();
+                    writeSamplesTextBox.Text = samples.ToString();
                     writeMeanTextBox.Text = chartDataSeries.Y.Statistics.Mean.ToString("f2");
                     writeStdDevTextBox.Text = chartDataSeries.Y.Statistics.StdDev.ToString("f2");
                 }
