@@ -178,7 +178,7 @@ namespace XML_Parser
 							perRow.WriteBytes = row.Length;
 							perRow.ReadAccesses = perRow.ReadBytes = 0;
 						}
-						perRow.AccessTime = (Double)row.Delta;
+						perRow.AccessTime = row.Delta;
 						// The file size is the end of the furthest access seen, so offset 4096
 						// with length 512 gives 4608.
 						perRow.FileSize = row.Offset + row.Length;

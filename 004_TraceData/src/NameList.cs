@@ -32,19 +32,19 @@ namespace TraceData
         {
             if (table.Contains(name))
             {
-                LinkedList<String> functions = (LinkedList<String>)table[name];
+                LinkedList<String> names = (LinkedList<String>)table[name];
                 // Each list holds at most the one name equal to its key.
-                if (!functions.Contains(name))
+                if (!names.Contains(name))
                 {
-                    functions.AddLast(name);
+                    names.AddLast(name);
                     count++;
                 }
             }
             else
             {
-                LinkedList<String> functions = new LinkedList<String>();
-                functions.AddLast(name);
-                table[name] = functions;
+                LinkedList<String> names = new LinkedList<String>();
+                names.AddLast(name);
+                table[name] = names;
                 count++;
             }
         }
@@ -64,8 +64,8 @@ namespace TraceData
             }
             if (table.Contains(name))
             {
-                LinkedList<String> functions = (LinkedList<String>)table[name];
-                LinkedListNode<String> node = functions.Find(name);
+                LinkedList<String> names = (LinkedList<String>)table[name];
+                LinkedListNode<String> node = names.Find(name);
                 if (node != null)
                 {
                     // Find returns this node, so it must be cached before returning true.
@@ -80,10 +80,10 @@ namespace TraceData
         {
             if (table.Contains(name))
             {
-                LinkedList<String> functions = (LinkedList<String>)table[name];
+                LinkedList<String> names = (LinkedList<String>)table[name];
                 // The key stays mapped to an emptied list, so a later Add refills it and raises
                 // count again. Count only resets on Clear.
-                functions.Remove(name);
+                names.Remove(name);
                 if (mostRecentNode.Value == name)
                 {
                     // Without this, the cached check at the top of Contains would still report the

@@ -1,6 +1,3 @@
-using System.Data.SqlClient;
-
-
 namespace TraceData
 {
     public class TraceStatistics
