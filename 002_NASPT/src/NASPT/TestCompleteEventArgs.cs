@@ -21,15 +21,15 @@ namespace NASPT
     {
         private TestStatus status;
 
-        private string str;
+        private string text;
 
         private string name;
 
         private bool prep;
 
-        public TestCompleteEventArgs(TestStatus arg)
+        public TestCompleteEventArgs(TestStatus status)
         {
-            status = arg;
+            this.status = status;
         }
         public TestStatus Status
         {
@@ -38,8 +38,8 @@ namespace NASPT
         }
         public string Text
         {
-            get { return str; }
-            set { str = value; }
+            get { return text; }
+            set { text = value; }
         }
         public string Name
         {
