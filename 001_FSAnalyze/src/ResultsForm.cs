@@ -190,13 +190,14 @@ namespace FS_Analyze
 
         private void CmdCheckBox_CheckedChanged()
         {
-            ArrayList acf = new ArrayList();
+            ArrayList viewerFilter = new ArrayList();
             StringBuilder sb = new StringBuilder();
             string filter;
-            // The grid filter names the commands to keep, while acf and fileSelectionBox.Filter
-            // name the commands to hide. With only reads checked, the grid keeps the READ term and
-            // the viewers hide IRP_MJ_WRITE. The 'none' term matches only rows whose Command is
-            // literally 'none', which empties the grid when both boxes are cleared.
+            // The grid filter names the commands to keep, while viewerFilter and
+            // fileSelectionBox.Filter name the commands to hide. With only reads checked, the grid
+            // keeps the READ term and the viewers hide IRP_MJ_WRITE. The 'none' term matches only
+            // rows whose Command is literally 'none', which empties the grid when both boxes are
+            // cleared.
             string[] filterStrings = { "Command = 'IRP_MJ_WRITE'", "Command = 'IRP_MJ_READ'", "Command = 'none'" };
             bool[] filterFlags = { false, false, false };
 
@@ -217,7 +218,7 @@ namespace FS_Analyze
             {
                 filterFlags[0] = filterFlags[2] = false;
                 filterFlags[1] = true;
-                acf.Add("IRP_MJ_WRITE");
+                viewerFilter.Add("IRP_MJ_WRITE");
                 fileSelectionBox.Filter.Remove("IRP_MJ_READ");
                 if (!fileSelectionBox.Filter.Contains("IRP_MJ_WRITE"))
                     fileSelectionBox.Filter.Add("IRP_MJ_WRITE");
@@ -226,7 +227,7 @@ namespace FS_Analyze
             {
                 filterFlags[1] = filterFlags[2] = false;
                 filterFlags[0] = true;
-                acf.Add("IRP_MJ_READ");
+                viewerFilter.Add("IRP_MJ_READ");
                 fileSelectionBox.Filter.Remove("IRP_MJ_WRITE");
                 if (!fileSelectionBox.Filter.Contains("IRP_MJ_READ"))
                     fileSelectionBox.Filter.Add("IRP_MJ_READ");
@@ -235,8 +236,8 @@ namespace FS_Analyze
             {
                 filterFlags[1] = filterFlags[0] = false;
                 filterFlags[2] = true;
-                acf.Add("IRP_MJ_WRITE");
-                acf.Add("IRP_MJ_READ");
+                viewerFilter.Add("IRP_MJ_WRITE");
+                viewerFilter.Add("IRP_MJ_READ");
                 if (!fileSelectionBox.Filter.Contains("IRP_MJ_READ"))
                     fileSelectionBox.Filter.Add("IRP_MJ_READ");
                 if (!fileSelectionBox.Filter.Contains("IRP_MJ_WRITE"))
@@ -284,7 +285,7 @@ namespace FS_Analyze
 
             traceDataSetBindingSource.Filter = filter;
             ((BindingSource)traceDataSetBindingSource.GetRelatedCurrencyManager("trace").List).Filter = filter;
-            globalAPViewer.Filter = acf;
+            globalAPViewer.Filter = viewerFilter;
             fileSelectionBox.Filter_Changed(this, null);
         }
 
